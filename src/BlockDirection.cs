@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/*
+ * class BlockDirection 
+ * 
+ */
+public class BlockDirection : Block
+{
+}

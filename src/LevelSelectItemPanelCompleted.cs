@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelSelectItemPanelCompleted : MonoBehaviour {
+
+	void OnEnable ()
+	{
+	}
+}

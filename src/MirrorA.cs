@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker subclass of Mirror with no extra behaviour.
+/// </summary>
+public class MirrorA : Mirror {
+
+}

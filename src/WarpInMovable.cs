@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like WarpIn.
+/// </summary>
+public class WarpInMovable : WarpIn {
+
+}
