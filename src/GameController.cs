@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using TouchScript;
-using TouchScript.Gestures;
 using UnityEngine.Audio;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
@@ -83,6 +81,7 @@ public class GameController : MonoBehaviour {
         this.SaveData.language = SystemLanguageToSmartLocalizationString();
         Debug.Log("GameController Created");
         _instance = this;
+        DontDestroyOnLoad(transform.root.gameObject);
         // Reading GameManager.Instance here creates it on first use, and from a scene other than
         // MainAssets it also loads MainAssets additively.
         GameManager.Instance.OnStateChange += HandleOnStateChange;

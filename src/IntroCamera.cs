@@ -53,7 +53,7 @@ public class IntroCamera : MonoBehaviour {
 
     public void RecievedTrigger(TriggerInfo info)
     {
-        if (info.type == TriggerType.void_test)
+        if (info.type == TriggerInfo.Type.void_test)
         {
             Debug.Log("RecievedTrigger");
         }

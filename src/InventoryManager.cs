@@ -1,8 +1,6 @@
 using UnityEngine;
-using TouchScript.Layers;
 using System.Collections.Generic;
 using System.Linq;
-using TouchScript.Gestures;
 using System.Timers;
 using System;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TouchScript.Gestures;
-using TouchScript.Gestures.Simple;
 
 /// <summary>
 /// Tutorial for the first level. It covers placing a mirror, dragging it, placing a second one,

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TouchScript.Gestures;
-using TouchScript.Gestures.Simple;
 
 public class LSTutorialCannon : MonoBehaviour {
 

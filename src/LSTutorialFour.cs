@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TouchScript.Gestures;
 using System.Collections;
 using System.Collections.Generic;
-using TouchScript.Gestures.Simple;
 
 public class LSTutorialFour : MonoBehaviour {
 

@@ -56,7 +56,7 @@ public class LevelCleared : BaseClass
 
 	void Prepare ()
 	{
-		LevelInfo levelInfo;
+		LevelInfoXD levelInfo;
 
 		levelInfo = LevelData.LevelInfo(GameController.Instance.SaveData.lastPlayedLevelUid);
 

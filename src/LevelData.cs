@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 /// <summary>
 /// Parses the level catalogue from xmlFile in Awake into the static levels field. Lookups read that

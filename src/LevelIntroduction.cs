@@ -69,6 +69,7 @@ public class LevelIntroduction : MonoBehaviour
 		stripe.transform.localScale = new Vector3 ( 0f, 1f, 1f );
 		LeanTween.scaleX( stripe.gameObject, 1f, 1.5f).setEase( LeanTweenType.easeOutQuart );
 
+        stageTextfield.text = stagename;
         // Levels are stored from zero, so index 0 is shown as 01.
         leveltextfield.text = FormatedNumber(levelNumber + 1) + ". \"" + levelname + "\"";
 		difficultyPanel.SetAmount ( difficulty );

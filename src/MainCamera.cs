@@ -98,7 +98,7 @@ public class MainCamera : MonoBehaviour {
 
     public void RecievedTrigger(TriggerInfo info)
     {
-        if (info.type == TriggerType.void_test)
+        if (info.type == TriggerInfo.Type.void_test)
         {
             Debug.Log("RecievedTrigger");
         }

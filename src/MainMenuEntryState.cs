@@ -15,7 +15,7 @@ public class MainMenuEntryState : StateMachineBehaviour {
             MenuController.Instance.InitToState( "Credits" );
 
         }
-        else if (GameManager.Instance.PreviousGameState != EnumGameState.MainMenu) {
+        else if (GameManager.Instance.PreviousGameState != GameState.MAIN_MENU) {
 					
             // Entering from any state other than MainMenu opens stage select instead of the main
             // menu.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 
 //メニュー > メインメニュー
 public class MainMenuPanel : MMPanel

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BitBenderGames;
 
 public class Scene : BaseClass {
 

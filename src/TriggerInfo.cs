@@ -5,7 +5,7 @@ using UnityEngine;
 /// negative.
 /// </summary>
 public class TriggerInfo {
-	public enum Type{ Enter, Exit }
+	public enum Type{ Enter, Exit, void_test }
 	public Type type;
 	public GameObject activator;
 	public int triggerCount;

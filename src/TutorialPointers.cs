@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the pointer widgets that tutorials show and aim at UI or world targets.
 /// </summary>
-public class TutorialPointers : MonoBehaviour {
+public class TutorialPointers : BaseClass {
 
     #region Singleton code
 
@@ -13,15 +13,28 @@ public class TutorialPointers : MonoBehaviour {
     protected static TutorialPointers _instance = null;
 
     /// <summary>
+    /// Unlike instance, isActive never finds or creates a pointer set.
+    /// </summary>
+    public static bool isActive { get{ return _instance != null; } }
+
+    /// <summary>
     /// Singleton access for the tutorial pointers.
     /// </summary>
     public static TutorialPointers instance
     {
         get
         {
-            // Returns _instance as is, with no lookup or creation, unlike the other singletons
-            // here. It is null until _instance is set.
-            return TutorialPointers._instance;
+            if (_instance == null) {
+
+                _instance = FindObjectOfType (typeof(TutorialPointers)) as TutorialPointers;
+
+                //If it is still null, create a new instance
+                if (_instance == null) {
+                    // Falls back to the Resources prefab when the scene has none.
+                    _instance = Instantiate (Resources.Load<TutorialPointers> ("Prefabs/GUI/TutorialPointers/TutorialPointers")) as TutorialPointers;
+                }
+            }
+            return _instance;
         }
     }
 
@@ -32,9 +45,20 @@ public class TutorialPointers : MonoBehaviour {
     public GameObject pointerSign;
 
 
-    public Pointer pointerRightSingleTap;
-	public Pointer pointerRightMoveLeft;
-	public Pointer pointerRightMoveRight;
-	public Pointer pointerLeftSingleTap;
-	public Pointer pointerBothInteract;
+    public TutorialPointer pointerRightSingleTap;
+	public TutorialPointerMove pointerRightMoveLeft;
+	public TutorialPointer pointerRightMoveRight;
+	public TutorialPointer pointerLeftSingleTap;
+	public TutorialPointer pointerBothInteract;
+	public Canvas canvas;
+
+
+	public override void OnLevelUnpaused() {
+		canvas.gameObject.SetActive( true );
+	}
+
+	public override void OnLevelPaused() {
+		// Hiding the canvas hides every pointer while paused. Their tweens are not cancelled.
+		canvas.gameObject.SetActive( false );
+	}
 }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the game GUI buttons.
+/// </summary>
+public class GUIButton : MonoBehaviour {
+}
