@@ -114,16 +114,18 @@ public static class Commands
         Engine.Frame();
     }
 
+    static bool Hidden(Component c) { return c.GetComponentsInParent<CanvasGroup>().Any(g => g.alpha == 0 || !g.blocksRaycasts); }
+
     /// <summary>The game state, the active texts and the active buttons.</summary>
     public static string Look()
     {
         System.Text.StringBuilder s = new System.Text.StringBuilder();
         s.AppendLine("state " + GameManager.Instance.GameState + ", scene " + Application.loadedLevelName);
         foreach (Text text in Object.FindObjectsOfType(typeof(Text)).Cast<Text>())
-            if (!string.IsNullOrEmpty(text.text) && text.gameObject.name != "Text") s.AppendLine("  " + text.gameObject.name + ": " + text.text);
+            if (!string.IsNullOrEmpty(text.text) && text.gameObject.name != "Text" && !Hidden(text)) s.AppendLine("  " + text.gameObject.name + ": " + text.text);
         s.Append("  buttons:");
         foreach (Button button in Object.FindObjectsOfType(typeof(Button)).Cast<Button>())
-            if (!button.GetComponentsInParent<CanvasGroup>().Any(g => g.alpha == 0 || !g.blocksRaycasts))
+            if (!Hidden(button))
                 s.Append(" " + button.gameObject.name + (button.interactable ? "" : "(off)"));
         s.AppendLine();
         return s.ToString();

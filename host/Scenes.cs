@@ -254,7 +254,7 @@ public static class Scenes
         GameObject levelPanel = Ui("LevelSelectPanel", menuCanvas.transform);
         LevelSelectPanel levels = levelPanel.AddComponent<LevelSelectPanel>();
         Events(levelPanel, d => { menu.OnPointerDown(d); levels.OnPointerDown(d); }, levels.OnPointerUp);
-        levels.scrollableList = Scroll(levelPanel.transform, out levels.grid);
+        levels.scrollableList = Scroll(levelPanel.transform, "LevelList", out levels.grid);
         levels.title = Label("Title", levelPanel.transform);
         Btn("LevelSelectBackButton", levelPanel.transform);
         levels.levelPackPurchaseButton = Ui("LevelPackPurchaseButton", levelPanel.transform).AddComponent<LevelPackPurchaseButton>();
@@ -264,7 +264,7 @@ public static class Scenes
         GameObject stagePanel = Ui("StageSelectPanel", menuCanvas.transform);
         StageSelectPanel stages = stagePanel.AddComponent<StageSelectPanel>();
         Events(stagePanel, d => { menu.OnPointerDown(d); stages.OnPointerDown(d); }, d => { stages.OnPointerUp(d); menu.OnPointerUp(d); });
-        stages.scrollableList = Scroll(stagePanel.transform, out stages.grid);
+        stages.scrollableList = Scroll(stagePanel.transform, "StageList", out stages.grid);
         Btn("StageSelectBackButton", stagePanel.transform);
         stages.levelSelectPanel = levels;
         stages.stageSelectItemPrefab = StageSelectItemPrefab();
@@ -300,11 +300,11 @@ public static class Scenes
         menu.canvasInit = canvasInit;
     }
 
-    static ScrollableList Scroll(Transform parent, out GridLayoutGroup grid)
+    static ScrollableList Scroll(Transform parent, string listName, out GridLayoutGroup grid)
     {
         GameObject scroll = Ui("Scroll", parent);
         ScrollRect rect = scroll.AddComponent<ScrollRect>();
-        GameObject content = Ui("Content", scroll.transform);
+        GameObject content = Ui(listName, scroll.transform);
         rect.content = (RectTransform)content.transform;
         grid = content.AddComponent<GridLayoutGroup>();
         grid.cellSize = new Vector2(400, 300);

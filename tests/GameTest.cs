@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,16 +28,23 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
+    static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
+
+    /// <summary>
+    /// Puts every static field back to the value it had before the first test ran: plain values
+    /// as they were, collections as new empty ones.
+    /// </summary>
     static void ResetStatics(Assembly assembly)
     {
         foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.Name.Contains("<")))
-        {
-            FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-            if (fields.Length == 0) continue;
-            foreach (FieldInfo f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsLiteral || f.IsInitOnly) continue;
+                object initial;
+                if (!initialStatics.TryGetValue(f, out initial)) initialStatics[f] = initial = f.GetValue(null);
+                bool plain = initial == null || initial is string || initial.GetType().IsValueType;
+                f.SetValue(null, plain ? initial : Activator.CreateInstance(initial.GetType()));
+            }
     }
 
     public void Dispose()
