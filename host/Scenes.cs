@@ -526,7 +526,7 @@ public static class Scenes
     public static T BuildMirror<T>(Transform parent, Floor floor, Vector3 position, bool withHint) where T : Mirror
     {
         GameObject go = Obj(typeof(T).Name, parent, position.x, position.y, position.z);
-        Box(go, new Vector3(0, 1, 0), new Vector3(1.6f, 2, 1.6f), LayerEntity);
+        Box(go, new Vector3(0, 0.25f, 0), new Vector3(1.6f, 0.5f, 1.6f), LayerEntity);
         GameObject selected = Obj("MarkerUserSelected", go.transform);
         selected.AddComponent<MeshRenderer>();
         selected.AddComponent<MarkerUserSelected>();

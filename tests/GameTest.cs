@@ -73,12 +73,12 @@ public abstract class GameTest : IDisposable
     protected static GameController.GameData Save { get { return GameController.Instance.SaveData; } }
     protected string Errors { get { return string.Join("\n", Engine.errors); } }
 
-    /// <summary>From the menu into the first level, past its introduction.</summary>
+    /// <summary>From the menu into the first level, past its introduction and test shot.</summary>
     protected void StartFirstLevel()
     {
         Boot();
         Press("NewButton");
-        Wait(4f);
+        Wait(5f);
         Assert.Equal(GameState.LEVEL, State);
     }
 

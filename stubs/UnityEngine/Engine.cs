@@ -102,7 +102,7 @@ namespace UnityEngine
                 Load(load.name, load.additive, load.op);
             }
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (!b.started && b.awoken && b.enableCalled && Live(b))
+                if (!b.started && b.awoken && b.enableCalled && b.awakeFrame < Time.frameCount && Live(b))
                 {
                     b.started = true;
                     Message(b, "Start");
@@ -217,6 +217,7 @@ namespace UnityEngine
             if (!mb.awoken)
             {
                 mb.awoken = true;
+                mb.awakeFrame = Time.frameCount;
                 Message(mb, "Awake");
             }
             if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy) mb.CallEnable();

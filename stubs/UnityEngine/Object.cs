@@ -209,6 +209,7 @@ namespace UnityEngine
     {
         internal bool enabledFlag = true;
         internal bool awoken, started, enableCalled;
+        internal int awakeFrame;
         internal void CallEnable() { if (enableCalled) return; enableCalled = true; if (this is MonoBehaviour mb) Engine.Message(mb, "OnEnable"); }
         internal void CallDisable() { if (!enableCalled) return; enableCalled = false; if (this is MonoBehaviour mb) Engine.Message(mb, "OnDisable"); }
         public bool enabled

@@ -214,11 +214,12 @@ namespace UnityEngine
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         bool entered;
+        readonly int createdFrame = Time.frameCount;
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         internal void Tick()
         {
-            if (entered) return;
+            if (entered || Time.frameCount <= createdFrame) return;
             entered = true;
             foreach (StateMachineBehaviour b in behaviours.ToArray())
             {
