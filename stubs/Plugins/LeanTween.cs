@@ -21,7 +21,8 @@ public class LTDescr
     internal Func<Vector3> get;
     internal Action<Vector3> set;
     internal Vector3 from, to;
-    internal float time, delay, passed;
+    internal float time, delay;
+    internal double passed;
     internal bool started, paused, useEstimatedTime, pingPong, clamp;
     internal LeanTweenType ease = LeanTweenType.linear;
     internal Action onComplete;
@@ -71,7 +72,7 @@ public class LTDescr
             passed -= delay;
             if (get != null) from = get();
         }
-        float ratio = time <= 0 ? 1f : Math.Min(1f, passed / time);
+        float ratio = time <= 0 ? 1f : (float)Math.Min(1.0, passed / time);
         float e = Ease(ease, ratio);
         Vector3 value = e == 1f ? to : Vector3.LerpUnclamped(from, to, e);
         set?.Invoke(value);

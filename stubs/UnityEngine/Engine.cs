@@ -30,7 +30,7 @@ namespace UnityEngine
         public static readonly List<string> errors = new List<string>();
         /// <summary>Whether Debug output also goes to standard output.</summary>
         public static bool echo = true;
-        /// <summary>Called once a frame after LateUpdate; the tween library hooks in here.</summary>
+        /// <summary>Called once a frame after Update, as a behaviour of its own would be; the tween library hooks in here.</summary>
         public static Action tweenTick;
 
         internal class Invocation { public MonoBehaviour target; public string method; public float due; }
@@ -108,6 +108,7 @@ namespace UnityEngine
                     Message(b, "Start");
                 }
             ForEachRunning("Update");
+            tweenTick?.Invoke();
             foreach (Invocation i in invokes.Where(i => i.due <= Time.time).ToArray())
             {
                 invokes.Remove(i);
@@ -116,7 +117,6 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (Animator a in FindObjects(typeof(Animator)).Cast<Animator>().ToArray()) if (a.enabled) a.Tick();
             ForEachRunning("LateUpdate");
-            tweenTick?.Invoke();
             RunCoroutines(true);
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();
@@ -398,6 +398,15 @@ namespace UnityEngine
         /// </summary>
         public static bool Press(GameObject target)
         {
+            if (!Pointer(target, EventSystems.EventTriggerType.PointerDown)) return false;
+            Deliver(target, EventSystems.EventTriggerType.PointerUp);
+            return true;
+        }
+
+        /// <summary>One half of a press, for a UI object that is held; the release reaches the pressed object as it is.</summary>
+        public static bool Pointer(GameObject target, EventSystems.EventTriggerType type)
+        {
+            if (type == EventSystems.EventTriggerType.PointerUp) return Deliver(target, type);
             if (target == null || !target.activeInHierarchy) return false;
             UI.Button button = target.GetComponent<UI.Button>();
             if (button != null && !button.interactable) return false;
@@ -406,12 +415,16 @@ namespace UnityEngine
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (group != null && (!group.interactable || !group.blocksRaycasts)) return false;
             }
+            return Deliver(target, type);
+        }
+
+        static bool Deliver(GameObject target, EventSystems.EventTriggerType type)
+        {
+            if (target == null) return false;
             EventSystems.EventTrigger trigger = target.GetComponentInParent<EventSystems.EventTrigger>();
             if (trigger == null) return false;
-            EventSystems.PointerEventData data = new EventSystems.PointerEventData(EventSystems.EventSystem.current)
-            { selectedObject = target, lastPress = target, pointerPress = target };
-            trigger.Fire(EventSystems.EventTriggerType.PointerDown, data);
-            trigger.Fire(EventSystems.EventTriggerType.PointerUp, data);
+            trigger.Fire(type, new EventSystems.PointerEventData(EventSystems.EventSystem.current)
+            { selectedObject = target, lastPress = target, pointerPress = target });
             return true;
         }
     }

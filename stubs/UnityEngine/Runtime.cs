@@ -8,22 +8,22 @@ namespace UnityEngine
 {
     public static class Time
     {
+        static double scaledTime, realTime;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float time { get { return (float)scaledTime; } }
+        public static float unscaledTime { get { return (float)realTime; } }
+        public static float realtimeSinceStartup { get { return (float)realTime; } }
         public static int frameCount { get; private set; }
-        internal static void Reset() { timeScale = 1f; deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1f; deltaTime = unscaledDeltaTime = 0; scaledTime = realTime = 0; frameCount = 0; }
         internal static void Advance(float frame)
         {
             frameCount++;
             unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
-            time += deltaTime;
-            unscaledTime += frame;
-            realtimeSinceStartup += frame;
+            scaledTime += deltaTime;
+            realTime += frame;
         }
     }
 
