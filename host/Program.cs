@@ -14,8 +14,9 @@ public static class Program
     {
         string data = args.Length > 1 && args[0] == "--data" ? args[1]
             : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "mirror-laser-puzzle");
-        Directory.CreateDirectory(data);
+        Directory.CreateDirectory(Path.Combine(data, "screenshots"));
         Application.persistentDataPath = data;
+        Application.dataPath = data;
         Scenes.Register();
         Engine.LoadScene("MainAssets");
         Engine.Run(3f);

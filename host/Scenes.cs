@@ -52,6 +52,7 @@ public static class Scenes
         sounds.AmbienceAudioMixer = MixerGroup("Ambience");
 
         Obj("LevelData", root).AddComponent<LevelData>().xmlFile = Resources.Load<TextAsset>("LevelData");
+        Obj("XMLServerData", root).AddComponent<XMLServerData>().xmlLocalTestFile = Resources.Load<TextAsset>("ServerData");
 
         // Main camera rig.
         GameObject rig = Obj("MainCameraRig", root);
@@ -74,6 +75,7 @@ public static class Scenes
         view.target2D = target2D.transform;
         cam.AddComponent<MainCameraPan>();
         cam.AddComponent<PinchZoom>();
+        cam.AddComponent<ScreenshotCapture>();
         CameraStudio studio = Obj("CameraStudio", root).AddComponent<CameraStudio>();
         studio.cameras = new GameObject[2];
 
@@ -249,6 +251,7 @@ public static class Scenes
         main.newButton = Btn("NewButton", mainPanel.transform).gameObject;
         main.continueButton = Btn("ContinueButton", mainPanel.transform).gameObject;
         foreach (string name in new[] { "StageSelectButton", "OptionsButton", "CreditsButton", "ExitButton" }) Btn(name, mainPanel.transform);
+        Ui("Logo", mainPanel.transform).AddComponent<Logo>();
         main.confirmDialog = Object.FindObjectOfType<ConfirmDialog>();
 
         GameObject levelPanel = Ui("LevelSelectPanel", menuCanvas.transform);
@@ -454,6 +457,20 @@ public static class Scenes
         BuildGem(level.transform, new Vector3(0, 1, 4));
         BuildInventoryMirror<MirrorA>(level.transform, floor, new Vector3(0, 0, 0), true);
         BuildInventoryMirror<MirrorB>(level.transform, floor, new Vector3(2, 0, -2), false);
+
+        // Scenery around the floor.
+        GameObject scenery = Obj("Scenery", level.transform);
+        Obj("Skyline", scenery.transform).AddComponent<Skyline>();
+        GameObject grass = Obj("Grass", scenery.transform, -7, 0, 3);
+        grass.tag = "Foliage";
+        grass.AddComponent<Grass>().mesh = Obj("GrassMesh", grass.transform);
+        Obj("Firefly", scenery.transform, 7, 1, 5).AddComponent<Firefly>();
+        GameObject rock = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        rock.name = "Rock";
+        rock.transform.SetParent(scenery.transform, false);
+        rock.transform.localPosition = new Vector3(9, 0.5f, 9);
+        rock.GetComponent<Renderer>().sharedMaterial = new Material((Shader)null) { mainTexture = new Texture2D(1, 1) };
+        rock.AddComponent<ReCalcCubeTexture>();
     }
 
     /// <summary>A square floor of tiles 2 units apart, radius tiles from the centre each way.</summary>

@@ -5,7 +5,7 @@ using static SceneKit;
 
 public class TutorialTests : GameTest
 {
-    static TutorialPointer Tap { get { return TutorialPointers.instance.pointerRightSingleTap; } }
+    static TutorialPointer PointerTap { get { return TutorialPointers.instance.pointerRightSingleTap; } }
 
     static void ControlsTutorial()
     {
@@ -33,13 +33,13 @@ public class TutorialTests : GameTest
         Assert.Equal(1, Step);
         Assert.False(Shown("ButtonHint"));
         Assert.False(Shown("BasicControls"));
-        Assert.True(Tap.transform.position == Find("ButtonMirrorTypeA").transform.position);
+        Assert.True(PointerTap.transform.position == Find("ButtonMirrorTypeA").transform.position);
         Assert.False(Shown("StageTouchController"));
 
         Press("ButtonMirrorTypeA");
         Wait(0.6f);
         Assert.Equal(2, Step);
-        Assert.True(Tap.transform.position == Camera.main.WorldToScreenPoint(new Vector3(2, 0, -2)));
+        Assert.True(PointerTap.transform.position == Camera.main.WorldToScreenPoint(new Vector3(2, 0, -2)));
         Commands.Tap(2, -2);
         Wait(0.6f);
         Assert.Equal(3, Step);
@@ -54,13 +54,13 @@ public class TutorialTests : GameTest
         Commands.Tap(0, 0);
         Wait(0.1f);
         Assert.Equal(7, Step);
-        Assert.True(Tap.transform.position == Find("ButtonRotateRight").transform.position);
+        Assert.True(PointerTap.transform.position == Find("ButtonRotateRight").transform.position);
         Press("ButtonRotateRight");
         Wait(0.5f);
         Assert.Equal(8, Step);
         Press("ButtonFireA");
         Assert.Equal(9, Step);
-        Assert.False(Tap.gameObject.activeSelf);
+        Assert.False(PointerTap.gameObject.activeSelf);
         Assert.Empty(Engine.errors);
     }
 
@@ -87,10 +87,10 @@ public class TutorialTests : GameTest
         Assert.True(HintManager.instance.HintShown);
         Assert.False(Shown("ButtonHint"));
         Wait(1);
-        Assert.True(Tap.gameObject.activeSelf);
+        Assert.True(PointerTap.gameObject.activeSelf);
         Press("ButtonMirrorTypeA");
         Wait(0.1f);
-        Assert.False(Tap.gameObject.activeSelf);
+        Assert.False(PointerTap.gameObject.activeSelf);
     }
 
     [Fact]
