@@ -31,6 +31,10 @@ public static class Program
             {
                 if (!Commands.Run(words)) break;
             }
+            catch (InvalidOperationException e)
+            {
+                Console.WriteLine(e.Message);
+            }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
                 Console.WriteLine("usage: press NAME | tap X Z | drag X1 Z1 X2 Z2 | key NAME | wait SECONDS | look | quit");

@@ -325,6 +325,11 @@ public class LevelTests : GameTest
         Press("NoButton");
         Assert.True(Shown("PausePanel"));
         Press("QuitButton");
+        Commands.Key("escape");
+        Assert.False(Shown("DialogCanvas"));
+        Assert.True(Shown("PausePanel"));
+        Assert.Equal(GameState.PAUSED, State);
+        Press("QuitButton");
         Press("YesButton");
         Wait(1);
         Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -304,7 +304,7 @@ namespace UnityEngine
             return go;
         }
 
-        internal static Object Clone(Object original)
+        internal static Object Clone(Object original, Vector3? position = null, Quaternion? rotation = null)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -314,6 +314,8 @@ namespace UnityEngine
             {
                 clone = CloneTree(source, null, map);
                 clone.name = source.name + "(Clone)";
+                if (position.HasValue) clone.transform.position = position.Value;
+                if (rotation.HasValue) clone.transform.rotation = rotation.Value;
                 foreach (KeyValuePair<Object, Object> pair in map.ToArray())
                     if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, from.GetType(), map);
             }
