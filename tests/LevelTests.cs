@@ -306,8 +306,10 @@ public class LevelTests : GameTest
         Assert.False(Controls.interactable);
         Assert.False(Shown("StageController"));
         Assert.True(Find("MainCamera").GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled);
+        Assert.Equal("Paused", Sounds.Instance.SFXAudioMixer.audioMixer.activeSnapshot.name);
         Press("ResumeButton");
         Assert.Equal(GameState.LEVEL, State);
+        Assert.Equal("Unpaused", Sounds.Instance.SFXAudioMixer.audioMixer.activeSnapshot.name);
         Assert.False(Shown("PausePanel"));
 
         Commands.Key("escape");

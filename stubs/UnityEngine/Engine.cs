@@ -53,7 +53,6 @@ namespace UnityEngine
             if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
             scenes[name] = builder;
         }
-        public static IEnumerable<string> SceneNames { get { return sceneOrder; } }
 
         internal static AsyncOperation RequestLoad(string name, bool additive)
         {

@@ -133,8 +133,6 @@ namespace UnityEngine
             set { sharedMesh = value; instanced = true; }
         }
     }
-
-    public enum LightType { Point, Directional, Spot }
     public class Light : Behaviour
     {
         public float intensity = 1f;
@@ -160,9 +158,7 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
         public RenderTexture targetTexture;
-        public int renderCount;
 
         /// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
         public static Camera main
@@ -198,7 +194,7 @@ namespace UnityEngine
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
         }
 
-        public void Render() { renderCount++; }
+        public void Render() { }
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -216,7 +212,6 @@ namespace UnityEngine
         bool entered;
         readonly int createdFrame = Time.frameCount;
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         internal void Tick()
         {
             if (entered || Time.frameCount <= createdFrame) return;

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)scaledTime; } }
-        public static float unscaledTime { get { return (float)realTime; } }
         public static float realtimeSinceStartup { get { return (float)realTime; } }
         public static int frameCount { get; private set; }
         internal static void Reset() { timeScale = 1f; deltaTime = unscaledDeltaTime = 0; scaledTime = realTime = 0; frameCount = 0; }
@@ -30,7 +29,6 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -69,10 +67,9 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; private set; }
         public static int sleepTimeout;
         internal static void Reset() { width = 1920; height = 1080; sleepTimeout = 0; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 
     public static class QualitySettings
