@@ -218,6 +218,7 @@ public class LevelTests : GameTest
         Wait(1.2f);
         Assert.Equal(GameState.LEVEL_CLEARED, State);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("SFXLevelClear1", Sounds.Instance.GetComponents<AudioSource>()[0].lastOneShot.name);
         Wait(1);
         Assert.Equal("Tutorial complete!", TextOf("LevelClearedText"));
         Assert.Equal("Perfect!", TextOf("ResultText"));
@@ -240,12 +241,39 @@ public class LevelTests : GameTest
         Wait(4.5f);
         Assert.Equal("Level cleared!", TextOf("LevelClearedText"));
         Assert.Equal("Great!", TextOf("ResultText"));
+        Assert.Equal("SFXLevelClear2", Sounds.Instance.GetComponents<AudioSource>()[0].lastOneShot.name);
         Press("ContinueButton");
         Wait(1);
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Contains("VYDJT", Save.completedStages);
         Assert.Contains("TQWEL", Save.unlockedLevels);
         Assert.Equal(MenuController.State.STAGE_SELECT, MenuController.Instance.state);
+    }
+
+    [Fact]
+    public void LosingTheGemDuringTheSlowMotionCancelsTheClear()
+    {
+        StartFirstLevel();
+        SolveLevel();
+        Wait(0.1f);
+        Assert.Equal(0.2f, Time.timeScale);
+        Press("ButtonRotateRight");
+        Wait(0.1f);
+        Assert.Equal(1f, Time.timeScale);
+        Wait(2);
+        Assert.Equal(GameState.LEVEL, State);
+        Assert.Equal("0/1", TextOf("DiamondsText"));
+    }
+
+    [Fact]
+    public void TheDebugKeyClearsTheLevel()
+    {
+        StartFirstLevel();
+        Commands.Key("c");
+        Assert.Equal(GameState.LEVEL_CLEARED, State);
+        Wait(1);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Contains("IOYEM", Save.completedLevels);
     }
 
     [Fact]

@@ -187,6 +187,11 @@ public class MenuTests : GameTest
         Assert.True(second.panelNew.activeSelf);
         Assert.False(second.panelLocked.activeSelf);
 
+        Press("LevelSelectBackButton");
+        Wait(1);
+        Assert.Equal(MenuController.State.STAGE_SELECT, MenuState);
+        Press("StageList item (1)");
+        Wait(1);
         Press("LevelList item (1)");
         Wait(1);
         Assert.Equal("Level_2_2", Application.loadedLevelName);
