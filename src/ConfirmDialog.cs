@@ -147,8 +147,8 @@ public class ConfirmDialog : BaseClass
 	public void Back()
 	{
 		Hide ();
-		// Back counts as declining and needs an OnDecline subscriber.
-		OnDecline();
+		// Back counts as declining; an Ok-only message has no decline subscriber.
+		if (OnDecline != null) OnDecline();
 	}
 
 	#endregion

@@ -44,13 +44,13 @@ public class GameManager  {
 		                	Application.LoadLevelAdditive("PauseMenu");
 							pauseMenuLoaded = true;
 						}
+						Time.timeScale = 0f;
 				}
                 break;
 
                 case GameState.LEVEL:
                 {
-                    // Restores time scale on resume or menu entry; the paused state is assumed to
-                    // have changed it elsewhere.
+                    // Restores time scale on resume or menu entry; the paused state sets it to zero.
                     Time.timeScale = 1f;
                 }
                 break;

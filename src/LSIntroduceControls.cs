@@ -91,6 +91,7 @@ public class LSIntroduceControls : BaseClass {
         FloorController.instance.OnUserTouchedFloor -= HandleOnUserTouchedFloor;
 
         GameControlsGUI.instance.ShowBasicControls();
+        if (buttonCameraPan) buttonCameraPan.SetActive(true);
         gameObject.SetActive(false);
     }
 

@@ -94,8 +94,7 @@ public class LanguagePanel : MonoBehaviour {
 	}
 
 	private void Invalidate() {
-        // All toggles are cleared first so that only one stays on; the Chinese toggle is not
-        // cleared here.
+        // All toggles are cleared first so that only one stays on.
         englishButton.GetComponentInChildren<Toggle>().isOn = false;
         japaneseButton.GetComponentInChildren<Toggle>().isOn = false;
 		russianButton.GetComponentInChildren<Toggle>().isOn = false;
@@ -105,9 +104,9 @@ public class LanguagePanel : MonoBehaviour {
 		spanishButton.GetComponentInChildren<Toggle>().isOn = false;
 		germanButton.GetComponentInChildren<Toggle>().isOn = false;
 		italianButton.GetComponentInChildren<Toggle>().isOn = false;
+		chineseButton.GetComponentInChildren<Toggle>().isOn = false;
 
-        // Codes must match those set in OnPointerUp exactly; "zh-CN" has no case, so that choice
-        // leaves every toggle off.
+        // Codes must match those set in OnPointerUp exactly.
         switch (language) {
             case "en":
 				englishButton.GetComponentInChildren<Toggle>().isOn = true;
@@ -135,6 +134,9 @@ public class LanguagePanel : MonoBehaviour {
 				break;
 			case "pt-BR":
 				portugueseButton.GetComponentInChildren<Toggle>().isOn = true;
+				break;
+			case "zh-CN":
+				chineseButton.GetComponentInChildren<Toggle>().isOn = true;
 				break;
 			default:
 				break;

@@ -23,8 +23,15 @@ public class MainCameraView : MonoBehaviour {
     {
     }
 
+    /// <summary>
+    /// Places the camera in the saved view at once, without animation.
+    /// </summary>
     void SetCameraPosition()
     {
+        if (GameController.Instance.SaveData.settings.cameraView == GameController.CameraView.View2D)
+            StartCoroutine(Transition2D(false));
+        else
+            StartCoroutine(Transition3D(false));
     }
 
     /// <summary>
@@ -80,7 +87,7 @@ public class MainCameraView : MonoBehaviour {
 
             yield return 0;
         }
-        Camera.main.orthographicSize = 10.5f;        // change the optimal orthographic size if necessary
+        GetComponent<Camera>().orthographicSize = 10.5f;        // change the optimal orthographic size if necessary
         perspective = false;
 
         ready = true;
@@ -90,7 +97,7 @@ public class MainCameraView : MonoBehaviour {
     {
         ready = false;
         // Orthographic is switched off first, so the whole move back is drawn in perspective.
-        Camera.main.orthographic = false;           // turning off orthographic view
+        GetComponent<Camera>().orthographic = false;           // turning off orthographic view
 
         float t = 1;
 
@@ -106,7 +113,7 @@ public class MainCameraView : MonoBehaviour {
             yield return 0;
         }
         
-        Camera.main.orthographicSize = 10.5f;
+        GetComponent<Camera>().orthographicSize = 10.5f;
         perspective = true;
 
         ready = true;

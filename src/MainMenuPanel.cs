@@ -33,7 +33,7 @@ public class MainMenuPanel : MMPanel
         switch (eventData.selectedObject.name) {
 			case "ExitButton":
                 confirmDialog.ShowQuestion( SmartLocalization.LanguageManager.Instance.GetTextValue( "DialogQuestion.Exit" ));
-			// The handler is added on every Exit press, so repeated presses add it again.
+			confirmDialog.OnDecline += HandleOnDialogDecline;
 			confirmDialog.OnConfirm += HandleOnDialogExitConfirm;
 				break;
 			default:
@@ -43,7 +43,14 @@ public class MainMenuPanel : MMPanel
 
     public void OnPointerUp(PointerEventData eventData) { }
 
+    void HandleOnDialogDecline() {
+		confirmDialog.OnDecline -= HandleOnDialogDecline;
+		confirmDialog.OnConfirm -= HandleOnDialogExitConfirm;
+	}
+
     void HandleOnDialogExitConfirm() {
+		confirmDialog.OnDecline -= HandleOnDialogDecline;
+		confirmDialog.OnConfirm -= HandleOnDialogExitConfirm;
 		// Quits only after the dialog is confirmed.
 		Application.Quit (); //ゲーム終了
 	}

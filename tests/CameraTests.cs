@@ -74,8 +74,7 @@ public class CameraTests : GameTest
         Assert.True(Cam.position == new Vector3(0, 14, -12));
     }
 
-    [Fact]
-    public void AnIntroCameraFliesToTheMainCameraThroughTheStudio()
+    static void UseIntroLayout()
     {
         Layouts.Use("Level_1_1", () =>
         {
@@ -85,6 +84,25 @@ public class CameraTests : GameTest
             intro.AddComponent<GlitchEffect>();
             intro.AddComponent<IntroCamera>();
         });
+    }
+
+    [Fact]
+    public void ASaved2DViewIsAppliedWhenALevelLoads()
+    {
+        UseIntroLayout();
+        Boot();
+        Save.settings.cameraView = GameController.CameraView.View2D;
+        Press("NewButton");
+        Wait(5);
+        Assert.True(Cam.position == new Vector3(0, 22, 0));
+        Assert.Equal(10.5f, Cam.GetComponent<Camera>().orthographicSize);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void AnIntroCameraFliesToTheMainCameraThroughTheStudio()
+    {
+        UseIntroLayout();
         Boot();
         Press("NewButton");
         Wait(0.3f);

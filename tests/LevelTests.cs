@@ -369,6 +369,21 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void PauseHoldsTheIntroduction()
+    {
+        Boot();
+        Press("NewButton");
+        Wait(1);
+        Commands.Key("escape");
+        Wait(3);
+        Assert.False(Controls.interactable);
+        Assert.False(Cannon.IsOn);
+        Press("ResumeButton");
+        Wait(3);
+        Assert.True(Controls.interactable);
+    }
+
+    [Fact]
     public void ExitFromPauseQuitsTheApp()
     {
         StartFirstLevel();

@@ -92,6 +92,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void DecliningExitLeavesNoQuitHandlerOnTheSharedDialog()
+    {
+        Boot();
+        Press("ExitButton");
+        Press("NoButton");
+        Press("ExitButton");
+        Commands.Key("escape");
+        Press("NewButton");
+        Wait(4);
+        Press("ButtonPause");
+        Press("QuitButton");
+        Press("YesButton");
+        Assert.False(Engine.quitRequested);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void NewLoadsTheFirstLevel()
     {
         Boot();
