@@ -205,22 +205,7 @@ public static class Scenes
         Events(app, applicationGUI.OnPointerDown, applicationGUI.OnPointerUp);
         applicationGUI.buttonMinimize = Btn("ButtonMinimize", app.transform);
 
-        // Tutorial pointers and the drag line.
-        GameObject pointers = Obj("TutorialPointers", root);
-        TutorialPointers tutorialPointers = pointers.AddComponent<TutorialPointers>();
-        tutorialPointers.canvas = Ui("TutorialCanvas", pointers.transform).AddComponent<Canvas>();
-        GameObject tap = Ui("PointerRightSingleTap", tutorialPointers.canvas.transform);
-        TutorialPointer singleTap = tap.AddComponent<TutorialPointer>();
-        singleTap.pointer = Ui("Pointer", tap.transform);
-        singleTap.ring = Ui("Ring", tap.transform);
-        singleTap.ring.AddComponent<Image>();
-        tutorialPointers.pointerRightSingleTap = singleTap;
-        GameObject move = Ui("PointerRightMoveLeft", tutorialPointers.canvas.transform);
-        TutorialPointerMove moveLeft = move.AddComponent<TutorialPointerMove>();
-        moveLeft.pointer = Ui("Pointer", move.transform);
-        moveLeft.target = Obj("Target", move.transform);
-        tutorialPointers.pointerRightMoveLeft = moveLeft;
-
+        // The drag line.
         GameObject line = Obj("DistanceLine", root);
         line.AddComponent<DistanceLine>().line = Obj("Line", line.transform);
 
@@ -238,7 +223,9 @@ public static class Scenes
     static void BuildMainMenu()
     {
         GameObject scene = Obj("MainMenu");
-        scene.AddComponent<Scene>().gamestate = GameState.MAIN_MENU;
+        Scene menuScene = scene.AddComponent<Scene>();
+        menuScene.gamestate = GameState.MAIN_MENU;
+        menuScene.music = new AudioClip { name = "BGMMainMenu" };
         scene.AddComponent<MainMenu>();
 
         GameObject menuCanvas = Ui("MenuCanvas", null);
@@ -457,6 +444,22 @@ public static class Scenes
         BuildGem(level.transform, new Vector3(0, 1, 4));
         BuildInventoryMirror<MirrorA>(level.transform, floor, new Vector3(0, 0, 0), true);
         BuildInventoryMirror<MirrorB>(level.transform, floor, new Vector3(2, 0, -2), false);
+
+        // Tutorial pointers, a part of each level.
+        GameObject pointers = Obj("TutorialPointers");
+        TutorialPointers tutorialPointers = pointers.AddComponent<TutorialPointers>();
+        tutorialPointers.canvas = Ui("TutorialCanvas", pointers.transform).AddComponent<Canvas>();
+        GameObject tap = Ui("PointerRightSingleTap", tutorialPointers.canvas.transform);
+        TutorialPointer singleTap = tap.AddComponent<TutorialPointer>();
+        singleTap.pointer = Ui("Pointer", tap.transform);
+        singleTap.ring = Ui("Ring", tap.transform);
+        singleTap.ring.AddComponent<Image>();
+        tutorialPointers.pointerRightSingleTap = singleTap;
+        GameObject move = Ui("PointerRightMoveLeft", tutorialPointers.canvas.transform);
+        TutorialPointerMove moveLeft = move.AddComponent<TutorialPointerMove>();
+        moveLeft.pointer = Ui("Pointer", move.transform);
+        moveLeft.target = Obj("Target", move.transform);
+        tutorialPointers.pointerRightMoveLeft = moveLeft;
 
         // Scenery around the floor.
         GameObject scenery = Obj("Scenery", level.transform);

@@ -72,6 +72,8 @@ public abstract class GameTest : IDisposable
     protected static GameState State { get { return GameManager.Instance.GameState; } }
     protected static GameController.GameData Save { get { return GameController.Instance.SaveData; } }
     protected string Errors { get { return string.Join("\n", Engine.errors); } }
+    /// <summary>The one save file the game wrote in the data folder.</summary>
+    protected string SaveFile { get { return Directory.GetFiles(dataDir, "*.dat").Single(); } }
 
     /// <summary>From the menu into the first level, past its introduction and test shot.</summary>
     protected void StartFirstLevel()

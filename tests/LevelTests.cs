@@ -202,7 +202,9 @@ public class LevelTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType(typeof(LaserBeamSpawn)).Length);
         Assert.Equal("1/2", TextOf("DiamondsText"));
         Assert.True(Find("WarpOut").GetComponent<WarpOut>().currentOutAngles[0] == Vector3.forward);
-        Wait(2.5f);
+        Wait(1.3f);
+        Assert.NotNull(Cannon.GetComponentInChildren<LaserBeamSpawn>().RayInfo);
+        Wait(1.2f);
         Assert.Empty(Object.FindObjectsOfType(typeof(LaserBeamSpawn)));
         Assert.Equal("0/2", TextOf("DiamondsText"));
     }

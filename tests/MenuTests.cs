@@ -12,7 +12,7 @@ public class MenuTests : GameTest
     public void BootCreatesTheSaveAndOpensTheMainMenu()
     {
         Boot();
-        Assert.True(File.Exists(Path.Combine(dataDir, "laserixSaveData.dat")));
+        Assert.True(File.Exists(SaveFile));
         Assert.False(Save.firstRun);
         Assert.Equal(GameController.GraphicsQuality.LOW, Save.settings.graphicsQuality);
         Assert.Equal(960, Screen.width);

@@ -27,7 +27,7 @@ public class SaveFileTests : GameTest
     public void LoadRefusesATypeOutsideGameData()
     {
         Boot();
-        using (FileStream file = File.Create(Path.Combine(dataDir, "laserixSaveData.dat")))
+        using (FileStream file = File.Create(SaveFile))
             new BinaryFormatter().Serialize(file, new Dictionary<string, int> { { "x", 1 } });
 
         Assert.Throws<SerializationException>(() => GameController.Instance.Load());
@@ -37,7 +37,7 @@ public class SaveFileTests : GameTest
     public void LoadWithoutAFileReportsFalse()
     {
         Boot();
-        File.Delete(Path.Combine(dataDir, "laserixSaveData.dat"));
+        File.Delete(SaveFile);
         Assert.False(GameController.Instance.Load());
     }
 }

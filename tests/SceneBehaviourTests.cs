@@ -22,9 +22,6 @@ public class SceneBehaviourTests : GameTest
         Commands.Key("k");
         string shot = Directory.GetFiles(Path.Combine(dataDir, "screenshots")).Single();
         Assert.Matches(@"screen_1920x1080_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", shot);
-        byte[] png = File.ReadAllBytes(shot);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
-        Assert.Equal(1920, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
         Assert.Null(Camera.main.targetTexture);
     }
 

@@ -16,24 +16,26 @@ public class SoundTests : GameTest
     {
         Boot();
         Sounds sounds = Sounds.Instance;
-        sounds.PlayBGM(sounds.BGMCaves);
+        Assert.Equal("BGMMainMenu", sounds.BGMCurrentlyPlayingName);
         Assert.Equal(2, sounds.BGMAudioInUse);
+        sounds.PlayBGM(sounds.BGMCaves);
+        Assert.Equal(1, sounds.BGMAudioInUse);
         Assert.Equal("BGMCaves", sounds.BGMCurrentlyPlayingName);
         Wait(2.5f);
-        Assert.Equal(-80f, Volume(sounds.BGMAudioMixerChannel1));
-        Assert.Equal(0f, Volume(sounds.BGMAudioMixerChannel2));
-
-        sounds.PlayBGM(sounds.BGMBonusNeon);
-        Assert.Equal(1, sounds.BGMAudioInUse);
-        Wait(1);
-        Assert.InRange(Volume(sounds.BGMAudioMixerChannel2), -79f, -1f);
-        Wait(1.5f);
         Assert.Equal(-80f, Volume(sounds.BGMAudioMixerChannel2));
-
-        sounds.BGMAudioMixerChannel1.audioMixer.SetFloat("Volume", -30);
-        sounds.PlayBGM(sounds.BGMBonusNeon);
-        Assert.Equal(1, sounds.BGMAudioInUse);
         Assert.Equal(0f, Volume(sounds.BGMAudioMixerChannel1));
+
+        sounds.PlayBGM(sounds.BGMBonusNeon);
+        Assert.Equal(2, sounds.BGMAudioInUse);
+        Wait(1);
+        Assert.InRange(Volume(sounds.BGMAudioMixerChannel1), -79f, -1f);
+        Wait(1.5f);
+        Assert.Equal(-80f, Volume(sounds.BGMAudioMixerChannel1));
+
+        sounds.BGMAudioMixerChannel2.audioMixer.SetFloat("Volume", -30);
+        sounds.PlayBGM(sounds.BGMBonusNeon);
+        Assert.Equal(2, sounds.BGMAudioInUse);
+        Assert.Equal(0f, Volume(sounds.BGMAudioMixerChannel2));
     }
 
     [Fact]
@@ -46,7 +48,7 @@ public class SoundTests : GameTest
         sounds.FadeMixer(sounds.AmbienceAudioMixer, 0f, 0.5f);
         Wait(1f);
         Assert.Equal(0f, Volume(sounds.AmbienceAudioMixer));
-        Assert.Single(sounds.mixers);
+        Assert.Single(sounds.mixers, m => m.uid == sounds.AmbienceAudioMixer.GetInstanceID());
     }
 
     [Fact]

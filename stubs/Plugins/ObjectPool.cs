@@ -55,8 +55,6 @@ public static class ObjectPool
 
 public static class ObjectPoolExtensions
 {
-    public static T Spawn<T>(this T prefab, Vector3 position, Quaternion rotation) where T : Component { return ObjectPool.Spawn(prefab, position, rotation); }
     public static T Spawn<T>(this T prefab, Vector3 position) where T : Component { return ObjectPool.Spawn(prefab, position); }
-    public static T Spawn<T>(this T prefab) where T : Component { return ObjectPool.Spawn(prefab); }
     public static void Recycle<T>(this T obj) where T : Component { ObjectPool.Recycle(obj); }
 }

@@ -14,7 +14,6 @@ namespace SmartLocalization
         Dictionary<string, string> texts = new Dictionary<string, string>();
 
         public event ChangeLanguageEventHandler OnChangeLanguage;
-        public string CurrentLanguage { get; private set; }
 
         public static bool HasInstance { get { return instance != null; } }
         public static LanguageManager Instance
@@ -40,7 +39,6 @@ namespace SmartLocalization
             foreach (XmlElement data in doc.GetElementsByTagName("data"))
                 read[data.GetAttribute("name")] = data["value"] != null ? data["value"].InnerText : string.Empty;
             texts = read;
-            CurrentLanguage = code;
             return true;
         }
 

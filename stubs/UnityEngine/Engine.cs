@@ -77,7 +77,6 @@ namespace UnityEngine
                 foreach (GameObject go in gameObjects.ToArray())
                     if (!go.destroyed && go.transform.parent == null && !go.isAsset && !go.dontDestroyOnLoad) DestroyNow(go);
                 Application.loadedLevelName = name;
-                Application.loadedLevel = sceneOrder.IndexOf(name);
             }
             int first = gameObjects.Count;
             suspendWake++;
@@ -350,7 +349,8 @@ namespace UnityEngine
 
         static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map, int depth = 0)
         {
-            for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            // Behaviour's own life-cycle state is not copied: a copy wakes, enables and starts anew.
+            for (Type t = type; t != null && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.DeclaringType.Namespace == "UnityEngine")) continue;
@@ -370,14 +370,14 @@ namespace UnityEngine
             if (value is Array a)
             {
                 Array arr = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) { object e; TryCopy(a.GetValue(i), map, depth + 1, out e); arr.SetValue(e, i); }
+                for (int i = 0; i < a.Length; i++) { object e; if (TryCopy(a.GetValue(i), map, depth + 1, out e)) arr.SetValue(e, i); }
                 copy = arr;
                 return true;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList list = (IList)Activator.CreateInstance(t);
-                foreach (object item in (IList)value) { object e; TryCopy(item, map, depth + 1, out e); list.Add(e); }
+                foreach (object item in (IList)value) { object e; if (TryCopy(item, map, depth + 1, out e)) list.Add(e); }
                 copy = list;
                 return true;
             }
@@ -425,7 +425,7 @@ namespace UnityEngine
             EventSystems.EventTrigger trigger = target.GetComponentInParent<EventSystems.EventTrigger>();
             if (trigger == null) return false;
             trigger.Fire(type, new EventSystems.PointerEventData(EventSystems.EventSystem.current)
-            { selectedObject = target, lastPress = target, pointerPress = target });
+            { selectedObject = target, lastPress = target });
             return true;
         }
     }

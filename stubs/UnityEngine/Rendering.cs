@@ -136,7 +136,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
@@ -146,7 +145,6 @@ namespace UnityEngine
         public bool playOnAwake = true;
         float startedAt = float.NegativeInfinity;
         bool playing;
-        public bool isPlaying { get { return playing && IsAlive(); } }
         public void Play() { playing = true; startedAt = Time.time; }
         public void Stop() { playing = false; }
         /// <summary>Alive while playing and within its duration.</summary>
@@ -261,7 +259,6 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         /// <summary>There is no Java runtime here: the call is logged and the default returned.</summary>
         public T Call<T>(string method, params object[] args) { Debug.Log("AndroidJavaObject " + className + "." + method + "(" + string.Join(", ", args) + ")"); return default(T); }
-        public void Call(string method, params object[] args) { Call<object>(method, args); }
         public T GetStatic<T>(string field)
         {
             Debug.Log("AndroidJavaObject " + className + "." + field);

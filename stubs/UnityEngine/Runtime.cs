@@ -34,7 +34,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None, Space, Escape, Return, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { Escape, P }
 
     /// <summary>Input for the current frame, set by the host or a test before the frame runs.</summary>
     public static class Input
@@ -60,7 +60,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return down.Contains(name.ToLowerInvariant()); }
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
         public static bool GetKeyUp(string name) { return up.Contains(name.ToLowerInvariant()); }
-        public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
     }
 
     public static class Screen
@@ -89,13 +88,11 @@ namespace UnityEngine
         public static string dataPath { get; set; }
         public static bool isPlaying { get { return true; } }
         public static string loadedLevelName { get; internal set; }
-        public static int loadedLevel { get; internal set; }
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
 
         internal static void Reset()
         {
             loadedLevelName = string.Empty;
-            loadedLevel = -1;
             persistentDataPath = persistentDataPath ?? Path.GetTempPath();
             dataPath = dataPath ?? AppContext.BaseDirectory;
         }
@@ -137,9 +134,7 @@ namespace UnityEngine
             if (Engine.echo) Console.WriteLine(line);
         }
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString(), false); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write("Warning: " + message, false); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write("Error: " + message, true); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Write("Exception: " + e, true); }
@@ -161,7 +156,6 @@ namespace UnityEngine
         public static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             string key = type.Name + ":" + path;
@@ -185,14 +179,11 @@ namespace UnityEngine
         readonly System.Threading.Tasks.Task<string> task;
         public WWW(string url)
         {
-            this.url = url;
             Uri uri = new Uri(url);
             if (uri.IsFile) task = System.Threading.Tasks.Task.Run(() => File.ReadAllText(uri.LocalPath));
             else task = new System.Net.Http.HttpClient().GetStringAsync(uri);
         }
-        public string url { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
-        public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
         public string text { get { return task.IsCompletedSuccessfully ? task.Result : string.Empty; } }
     }
 }
