@@ -116,7 +116,7 @@ public class DiamondManager : Manager
 
     /// <summary>
     /// Each catch opens a fresh 0.5 s window; if no catch follows in time, StopCombo resets the
-    /// count. Pausing the previous timer stops it from ending the new window.
+    /// count. Cancelling the previous timer stops it from ending the new window.
     /// </summary>
     void StartCombo()
     {
@@ -125,7 +125,7 @@ public class DiamondManager : Manager
 
         if (leanTweenComboTimer != null)
         {
-            leanTweenComboTimer.pause();
+            LeanTween.cancel(leanTweenComboTimer.id);
         }
 
         leanTweenComboTimer = LeanTween.delayedCall(comboWithinSeconds, StopCombo);

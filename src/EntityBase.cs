@@ -29,7 +29,7 @@ public class EntityBase : MonoBehaviour {
 		
 		// An ID that got no hit or reflection since the last Update is dropped and ends with
 		// LaserHitStop. The live list must be cleared only after this check.
-		for(int i = 0; i < collidingLasersInstanceID.Count; i++) { 
+		for(int i = collidingLasersInstanceID.Count - 1; i >= 0; i--) { 
 			if(!collidingLasersInstanceIDLive.Contains(collidingLasersInstanceID[i]) ) {
 				collidingLasersInstanceID.Remove(collidingLasersInstanceID[i]);
 				LaserHitStop();
@@ -64,7 +64,7 @@ public class EntityBase : MonoBehaviour {
 					collidingLasersInstanceID.Add(laserInstanceId);
 					LaserHit(hit);
 					if(this.transform.parent != null) {
-						SendMessageUpwards("LaserHit", hit);
+						transform.parent.SendMessageUpwards("LaserHit", hit, SendMessageOptions.DontRequireReceiver);
 					}
 					// Stops at the first new ID, so one call runs LaserHit at most once.
 					// ArcReactorReflection has no such stop.

@@ -55,7 +55,7 @@ public class EntityInteractiveMovable : MonoBehaviour {
 		}
 		
 		// draw line  while drawging, not pretty
-		if(Input.touchCount == 1 & Input.GetTouch(0).phase == TouchPhase.Moved ) {
+		if(Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Moved ) {
 			DistanceLine.Instance.SetPosition(transform.position, StageController.PointerPosition);
 		}
 		}

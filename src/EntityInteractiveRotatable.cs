@@ -16,7 +16,7 @@ public class EntityInteractiveRotatable : MonoBehaviour {
 	public AudioClip SFXRotate;
 	
 	void Start () {
-		angle = targetToRotate.transform.rotation.y;
+		angle = targetToRotate.transform.eulerAngles.y;
 		getAngleIndex();
 	}
 

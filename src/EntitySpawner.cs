@@ -63,6 +63,7 @@ public class EntitySpawner : MonoBehaviour
             objectsToSpawn.Remove(spawningEntity);
 
             BeforeSpawn();
+            AfterSpawn();
         }
     }
 

@@ -17,11 +17,13 @@ public class Grass : MonoBehaviour {
 
     public void AnimateNormalWind()
     {
+        StopAllCoroutines();
         StartCoroutine(AnimateNormalWindCoroutine());
     }
 
     public void AnimateStrongWind()
     {
+        StopAllCoroutines();
         StartCoroutine(AnimateStrongWindCoroutine());
     }
 
@@ -39,8 +41,7 @@ public class Grass : MonoBehaviour {
         var range = Random.Range(8f, 12f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        // The loop ends when AnimateStrongWind clears animateNormalWind; the flag is checked only
-        // after a full swing, so both coroutines can overlap briefly.
+        // Starting either wind stops the running sway, so only one loop runs at a time.
         while (animateNormalWind)
         {
             LeanTween.cancel(gameObject);

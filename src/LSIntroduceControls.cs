@@ -87,6 +87,7 @@ public class LSIntroduceControls : BaseClass {
         FloorController.instance.highlightAvailableTiles = true;
         GameControlsGUI.instance.ButtonRotateLeft.GetComponent<Image> ().enabled = true;
         GameControlsGUI.instance.ButtonRotateRight.GetComponent<Image> ().enabled = true;
+        GameControlsGUI.instance.ButtonFireA.GetComponent<Image> ().enabled = true;
 
         FloorController.instance.OnUserTouchedFloor -= HandleOnUserTouchedFloor;
 

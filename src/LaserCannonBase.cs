@@ -7,8 +7,7 @@ public class LaserCannonBase : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Note: rotation.y is the quaternion component, not an angle in degrees.
 		if(cannon != null)
-			transform.rotation = Quaternion.Euler(0, Mathf.Round(-cannon.transform.rotation.y), 0);
+			transform.rotation = Quaternion.Euler(0, Mathf.Round(-cannon.transform.eulerAngles.y), 0);
 	}
 }

@@ -130,6 +130,7 @@ public class LevelController : BaseClass {
         StopCoroutine(introductionCoroutine);
 
         DiamondManager.instance.AnimateIn();
+        LaserCannonManager.instance.AnimateInAllUserLaserCannons();
         LaserCannonManager.instance.TestAllUserLaserCannons();
 
         GameController.Instance.levelIntroduction.Hide();

@@ -17,7 +17,7 @@ public class LevelData : MonoBehaviour {
         get{
             if (_instance == null)
             {
-                _instance = new LevelData();
+                _instance = FindObjectOfType(typeof(LevelData)) as LevelData;
             }
             return _instance;
         }

@@ -34,6 +34,11 @@ public class LevelIntroduction : MonoBehaviour
  		Reset ();
 	}
 
+	void OnDestroy ()
+	{
+		GameManager.Instance.OnStateChange -= HandleOnStateChange;
+	}
+
 	public void HandleOnStateChange() 
 	{
 		// Pausing hides the introduction at once without the fade.

@@ -90,6 +90,10 @@ public class Manager : MonoBehaviour {
 
     }
 
+	void OnDestroy () {
+		GameManager.Instance.OnStateChange -= HandleOnStateChange;
+	}
+
 	void HandleOnStateChange ()
     {
 		if (GameManager.Instance.GameState == GameState.MAIN_MENU)

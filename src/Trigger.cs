@@ -48,13 +48,13 @@ public class Trigger : MonoBehaviour {
 	/// Exits don't count toward the limit, but once the limit is reached they are no longer
 	/// reported.
 	/// </summary>
-	void OnTriggerExit() {
+	void OnTriggerExit(Collider collider) {
 		if(triggerCount < TriggerLimit || TriggerLimit == 0){
 
 			foreach (var quest in receivers) {
 				TriggerInfo info = new TriggerInfo();
 				info.type = TriggerInfo.Type.Exit;
-				info.activator = gameObject.GetComponent<Collider>().gameObject;
+				info.activator = collider.gameObject;
 				info.triggerCount = triggerCount;
 				info.triggersLeft = TriggerLimit-triggerCount;
 				quest.SendMessage("RecievedTrigger", info);

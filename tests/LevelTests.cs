@@ -45,6 +45,7 @@ public class LevelTests : GameTest
         Press("NewButton");
         Wait(0.5f);
         Press("ContinueButton");
+        Assert.Equal("SFXEntitySpawnFloor", Sounds.Instance.GetComponents<AudioSource>()[0].lastOneShot.name);
         Assert.True(Cannon.IsOn);
         Assert.True(Controls.interactable);
         Assert.False(GameController.Instance.levelIntroduction.continueButton.interactable);
@@ -149,6 +150,17 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void AMirrorSetAtAnAngleTurnsOnFromThatAngle()
+    {
+        Layouts.Use("Level_1_1", () => GameObject.Find("MirrorA").transform.FindChild("Reflector").localEulerAngles = new Vector3(0, 135, 0));
+        StartFirstLevel();
+        Press("ButtonMirrorTypeA");
+        Tap(0, 0);
+        Press("ButtonRotateRight");
+        Assert.Equal(225f, MirrorA.GetComponent<EntityInteractiveRotatable>().Angle());
+    }
+
+    [Fact]
     public void TheBeamReflectsOnTheMirrorAndCatchesTheGem()
     {
         StartFirstLevel();
@@ -174,7 +186,7 @@ public class LevelTests : GameTest
         Assert.Equal(2, ray.shape.Length);
         Assert.Equal(-2.9f, ray.shape[1].position.x, 1);
         Assert.Equal("0/1", TextOf("DiamondsText"));
-        Assert.True(Shown("FXBlockHit(Clone)"));
+        Assert.Single(Object.FindObjectsOfType(typeof(ParticleSystem)), p => p.name == "FXBlockHit(Clone)");
     }
 
     [Fact]

@@ -129,7 +129,7 @@ public class SceneBehaviourTests : GameTest
         Assert.InRange(Find("AutoRotate").transform.eulerAngles.y, 130f, 140f);
         Assert.InRange(Find("OneWay").GetComponent<BlocksOneDirection>().material.GetTextureOffset("_DetailAlbedoMap").y, 0.7f, 0.8f);
         Assert.InRange(Find("Skyline").transform.localEulerAngles.y, 188f, 193f);
-        Assert.Equal(359f, Find("CannonBase").transform.eulerAngles.y, 2);
+        Assert.Equal(270f, Find("CannonBase").transform.eulerAngles.y, 2);
         Assert.Equal(30f, Find("Rotated").transform.eulerAngles.y, 2);
         Assert.Empty(Engine.errors);
     }
@@ -171,17 +171,17 @@ public class SceneBehaviourTests : GameTest
         Collider ball = Obj("Ball").AddComponent<BoxCollider>();
 
         zone.SendMessage("OnTriggerEnter", ball);
-        zone.SendMessage("OnTriggerExit");
+        zone.SendMessage("OnTriggerExit", ball);
         zone.SendMessage("OnTriggerEnter", ball);
         zone.SendMessage("OnTriggerEnter", ball);
-        zone.SendMessage("OnTriggerExit");
+        zone.SendMessage("OnTriggerExit", ball);
 
         Assert.Equal(3, receiver.received.Count);
         Assert.Equal(TriggerInfo.Type.Enter, receiver.received[0].type);
         Assert.Equal(ball.gameObject, receiver.received[0].activator);
         Assert.Equal(1, receiver.received[0].triggersLeft);
         Assert.Equal(TriggerInfo.Type.Exit, receiver.received[1].type);
-        Assert.Equal(zone, receiver.received[1].activator);
+        Assert.Equal(ball.gameObject, receiver.received[1].activator);
         Assert.Equal(2, receiver.received[2].triggerCount);
         Assert.Equal(0, receiver.received[2].triggersLeft);
     }

@@ -38,7 +38,7 @@ public class SpawnerTests : GameTest
         });
         StartFirstLevel();
         Assert.Equal(new Vector3(2, 0, 2), Find("ByPool").transform.position);
-        Assert.NotNull(Find("EntitySpawner(Clone)"));
+        Assert.Null(Find("EntitySpawner(Clone)"));
         Assert.Equal(new Vector3(-2, 0, 2), Find("ByPlaced").transform.position);
         Assert.Equal(new Vector3(4, 0, 4), Find("ByNone").transform.position);
         Assert.Null(Find("EntitySpawn ByPool"));

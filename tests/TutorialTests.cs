@@ -65,6 +65,20 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void LeavingTheTutorialEarlyGivesTheFireButtonBack()
+    {
+        ControlsTutorial();
+        Boot();
+        Press("NewButton");
+        Wait(3);
+        Commands.Key("escape");
+        Press("QuitButton");
+        Press("YesButton");
+        Wait(1);
+        Assert.True(GameControlsGUI.instance.ButtonFireA.GetComponent<UnityEngine.UI.Image>().enabled);
+    }
+
+    [Fact]
     public void AWrongTileVibratesAndDoesNotPassTheStep()
     {
         ControlsTutorial();

@@ -23,7 +23,7 @@ public class LTDescr
     internal Vector3 from, to;
     internal float time, delay;
     internal double passed;
-    internal bool started, paused, useEstimatedTime, pingPong, clamp;
+    internal bool started, useEstimatedTime, pingPong, clamp;
     internal LeanTweenType ease = LeanTweenType.linear;
     internal Action onComplete;
     internal Action<float> onUpdate;
@@ -35,7 +35,6 @@ public class LTDescr
     public LTDescr setLoopPingPong() { pingPong = true; return this; }
     public LTDescr setLoopClamp() { clamp = true; return this; }
     public LTDescr setUseEstimatedTime(bool value) { useEstimatedTime = value; return this; }
-    public LTDescr pause() { paused = true; return this; }
 
     internal static float Ease(LeanTweenType type, float t)
     {
@@ -63,7 +62,6 @@ public class LTDescr
     /// <summary>Advances the tween; true once it has ended.</summary>
     internal bool Tick(float dt)
     {
-        if (paused) return false;
         passed += dt;
         if (!started)
         {
@@ -209,6 +207,7 @@ public static class LeanTween
     }
 
     public static void cancel(GameObject go) { tweens.RemoveAll(d => d.hasTarget && ReferenceEquals(d.target, go)); }
+    public static void cancel(int id) { tweens.RemoveAll(d => d.id == id); }
     public static void cancel(GameObject go, int id) { tweens.RemoveAll(d => d.id == id && d.hasTarget && ReferenceEquals(d.target, go)); }
 
 }
