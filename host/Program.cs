@@ -16,7 +16,7 @@ public static class Program
     {
         string data = args.Length > 1 && args[0] == "--data" ? args[1]
             : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "mirror-laser-puzzle");
-        Directory.CreateDirectory(Path.Combine(data, "screenshots"));
+        Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         Application.dataPath = data;
         Scenes.Register();

@@ -79,6 +79,7 @@ public class CameraStudio : MonoBehaviour {
 
         // The active camera itself flies to the target pose. Its start pose is saved so it can be
         // put back.
+        int transitionCameraIndex = activeCameraIndex;
         Vector3 transitionCameraPos = cameras[activeCameraIndex].transform.position;
         Quaternion transitionCameraRotation = cameras[activeCameraIndex].transform.rotation;
         
@@ -93,10 +94,8 @@ public class CameraStudio : MonoBehaviour {
             ActivateCamera(targetCameraIndex);
         }
         if (resetCameraPosition) {
-            // prevActiveCameraIndex names the moved camera only when ActivateCamera ran just
-            // above.
-            cameras[prevActiveCameraIndex].transform.position = transitionCameraPos;
-            cameras[prevActiveCameraIndex].transform.rotation = transitionCameraRotation;
+            cameras[transitionCameraIndex].transform.position = transitionCameraPos;
+            cameras[transitionCameraIndex].transform.rotation = transitionCameraRotation;
         }
 
         yield return null;

@@ -46,10 +46,12 @@ public class GUISpawnControlsButton : GUIButton {
 	}
 
 	public void Interactive(bool value){
-		// Only enabling is handled; false leaves the button as it is.
 		if(value){
 			GetComponent<Button>().interactable = true;
 			GetComponent<Button>().colors = colorBlockEnabled;
+		} else {
+			GetComponent<Button>().interactable = false;
+			GetComponent<Button>().colors = colorBlockDisabled;
 		}
 	}
 

@@ -394,8 +394,8 @@ public class GameController : MonoBehaviour {
 	
     public bool Load()
     {
-        // Returns false only when the file is missing; a stream that cannot be read throws out of
-        // Deserialize.
+        // Returns false when the file is missing or cannot be read as GameData; the binder refuses
+        // any other type.
         if (File.Exists(Application.persistentDataPath + "/laserixSaveData.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
@@ -403,8 +403,18 @@ public class GameController : MonoBehaviour {
             FileStream file = File.Open(Application.persistentDataPath + "/laserixSaveData.dat", FileMode.Open);
             // Replaces the whole object, so any changes made in Awake are lost if a save file
             // exists.
-            this.saveData = (GameData)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                this.saveData = (GameData)bf.Deserialize(file);
+            }
+            catch (SerializationException)
+            {
+                return false;
+            }
+            finally
+            {
+                file.Close();
+            }
 
             SmartLocalization.LanguageManager.Instance.ChangeLanguage(this.saveData.language);
 			if (Debug.isDebugBuild)

@@ -177,7 +177,7 @@ public class LevelCleared : BaseClass
 
 	public void OnPointerUp( UnityEngine.EventSystems.PointerEventData eventData )
 	{
-		switch ( eventData.selectedObject.name )
+		switch ( eventData.selectedObject ? eventData.selectedObject.name : "" )
 		{
 		case "ContinueButton":
 			GameController.Instance.LevelClearedContinue ();

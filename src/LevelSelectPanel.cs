@@ -60,6 +60,7 @@ public class LevelSelectPanel : MMPanel
     public void Generate(int stage = 0) {
         levelPackPurchaseButton.gameObject.SetActive(false);
         scrollableList.RemoveAllItems();
+        levelSelectItems.Clear();
 
         this.stage = stage;
 

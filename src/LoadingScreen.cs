@@ -50,7 +50,7 @@ public class LoadingScreen : BaseClass
     public override void OnLevelExited()
     {
         Hide(0.5f);
-        base.OnLevelLoaded();
+        base.OnLevelExited();
     }
 
     public override void OnLevelLoaded() {

@@ -202,8 +202,9 @@ public class MenuController : MonoBehaviour
             break;
             
         case MenuController.State.CREDITS:
+            // CreditsSlideComplete plays the swoosh back itself.
             CreditsSlideComplete();
-            break;
+            return true;
             
         case MenuController.State.LEVEL_SELECT:
             cam.TransitionToState("LevelSelectBackButton");

@@ -14,8 +14,7 @@ public class ScreenshotCapture : MonoBehaviour {
 
     public static string ScreenShotName(int width, int height) {
  
-        // For example <dataPath>/screenshots/screen_1920x1080_<timestamp>.png. File.WriteAllBytes
-        // does not create the screenshots folder.
+        // For example <dataPath>/screenshots/screen_1920x1080_<timestamp>.png.
         return string.Format("{0}/screenshots/screen_{1}x{2}_{3}.png",
                              Application.dataPath,
                              width, height,
@@ -62,9 +61,11 @@ public class ScreenshotCapture : MonoBehaviour {
         Destroy(rt);
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
 
         string filename = ScreenShotName(resWidth, resHeight);
 
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
         System.IO.File.WriteAllBytes(filename, bytes);
 
         Debug.Log(string.Format("Took screenshot to: {0}", filename));

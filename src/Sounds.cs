@@ -123,18 +123,22 @@ public class Sounds : MonoBehaviour {
 			}
 		} else {
 			if(BGMAudioInUse == 1){
-                // Set the incoming channel back to 0 dB before it starts, because an earlier fade
-                // may have left it silent.
+                // Set the incoming channel back to 0 dB before it starts, and stop a fade still
+                // running on it, because an earlier fade may have left it silent.
+                LeanTween.cancel(gameObject, GetMixer(BGMAudioMixerChannel2.GetInstanceID()).tweenID);
                 BGMAudioMixerChannel2.audioMixer.SetFloat("Volume", 0);
 				FadeMixer(BGMAudioMixerChannel1, -80, 2f, 0);
 				BGMAudioInUse = 2;
+				BGMAudio2.volume = 1;
 				BGMAudio2.clip = value;
 				BGMAudio2.Play();
 				BGMCurrentlyPlayingName = value.name;
 			} else {
+                LeanTween.cancel(gameObject, GetMixer(BGMAudioMixerChannel1.GetInstanceID()).tweenID);
                 BGMAudioMixerChannel1.audioMixer.SetFloat("Volume", 0);
 				FadeMixer(BGMAudioMixerChannel2, -80, 2f, 0);
 				BGMAudioInUse = 1;
+				BGMAudio1.volume = 1;
 				BGMAudio1.clip = value;
 				BGMAudio1.Play();
 				BGMCurrentlyPlayingName = value.name;

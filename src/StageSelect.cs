@@ -14,6 +14,6 @@ public class StageSelect : MonoBehaviour {
 
 	void Start()
 	{
-		gameObject.transform.eulerAngles = rotation;
+		gameObject.transform.localEulerAngles = rotation;
 	}
 }

@@ -107,13 +107,15 @@ public class StageSelectPanel : MMPanel
     /// </summary>
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (eventData.selectedObject.name == "StageSelectBackButton")
+        if (eventData.selectedObject == null || eventData.selectedObject.name == "StageSelectBackButton")
             return;
 
         if (this.selectItem != null)
             return;
 
         this.selectItem = (StageSelectItem)eventData.selectedObject.GetComponent<StageSelectItem>();
+        if (this.selectItem == null)
+            return;
 
         // Marks the stage clicked and saves only on the first click, so the save is not rewritten
         // each time.

@@ -174,6 +174,7 @@ public class MenuTests : GameTest
         Assert.Equal(StageSelectItem.State.NEW, StageState(0));
         Assert.Equal(StageSelectItem.State.LOCKED, StageState(1));
 
+        Press("StageList");
         Press("StageList item (0)");
         Wait(1);
         Assert.Contains("VYDJT", Save.clickedStages);
@@ -181,6 +182,7 @@ public class MenuTests : GameTest
         Assert.Contains("VYDJT", Save.clickedStages);
         Assert.Equal(MenuController.State.LEVEL_SELECT, MenuState);
         Assert.Equal("Shore", TextOf("Title"));
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -24,13 +23,21 @@ public class SaveFileTests : GameTest
     }
 
     [Fact]
-    public void LoadRefusesATypeOutsideGameData()
+    public void LoadRefusesATypeOutsideGameData_AndTheNextStartWritesTheSaveAnew()
     {
         Boot();
+        Save.language = "de";
         using (FileStream file = File.Create(SaveFile))
             new BinaryFormatter().Serialize(file, new Dictionary<string, int> { { "x", 1 } });
 
-        Assert.Throws<SerializationException>(() => GameController.Instance.Load());
+        Assert.False(GameController.Instance.Load());
+        Assert.Equal("de", Save.language);
+
+        File.WriteAllText(SaveFile, "not a save file");
+        GameController.Instance.enabled = false;
+        GameController.Instance.enabled = true;
+        Assert.True(GameController.Instance.Load());
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]

@@ -17,7 +17,6 @@ public class SceneBehaviourTests : GameTest
     public void TheScreenshotKeyWritesAPng()
     {
         Application.dataPath = dataDir;
-        Directory.CreateDirectory(Path.Combine(dataDir, "screenshots"));
         StartFirstLevel();
         Commands.Key("k");
         string shot = Directory.GetFiles(Path.Combine(dataDir, "screenshots")).Single();

@@ -36,6 +36,17 @@ public class SoundTests : GameTest
         sounds.PlayBGM(sounds.BGMBonusNeon);
         Assert.Equal(2, sounds.BGMAudioInUse);
         Assert.Equal(0f, Volume(sounds.BGMAudioMixerChannel2));
+
+        sounds.PlayBGM(sounds.BGMCaves);
+        Wait(0.5f);
+        sounds.PlayBGM(sounds.BGMBonusNeon);
+        Wait(2.5f);
+        Assert.Equal(0f, Volume(sounds.BGMAudioMixerChannel2));
+        Assert.Equal(-80f, Volume(sounds.BGMAudioMixerChannel1));
+
+        sounds.StopBGM();
+        sounds.PlayBGM(sounds.BGMCaves);
+        Assert.Equal(1f, sounds.GetComponents<AudioSource>()[2].volume);
     }
 
     [Fact]

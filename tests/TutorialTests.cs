@@ -39,6 +39,7 @@ public class TutorialTests : GameTest
         Press("ButtonMirrorTypeA");
         Wait(0.6f);
         Assert.Equal(2, Step);
+        Assert.False(Find("ButtonMirrorTypeA").GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.True(PointerTap.transform.position == Camera.main.WorldToScreenPoint(new Vector3(2, 0, -2)));
         Commands.Tap(2, -2);
         Wait(0.6f);
