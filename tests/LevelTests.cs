@@ -318,6 +318,11 @@ public class LevelTests : GameTest
         Assert.Equal("No connection. Please check your internet connection.", TextOf("DialogTitle"));
         Press("OkButton");
         Assert.False(HintManager.instance.HintShown);
+        Press("ButtonHint");
+        Press("YesButton");
+        Commands.Key("escape");
+        Assert.False(Shown("DialogCanvas"));
+        Assert.Empty(Engine.errors);
 
         Advertisement.SetReadyForTest(true, ShowResult.Skipped);
         Press("ButtonHint");
