@@ -26,10 +26,10 @@ public class AndroidSettings : MonoBehaviour {
             } 
 
             if(GameManager.Instance.GameState == GameState.MAIN_MENU){
-                bool transitio = MenuController.Instance.TransitionToStateBack();
+                bool transitioned = MenuController.Instance.TransitionToStateBack();
 
                 // At the menu root, the app is moved to the background instead of quitting.
-                if(!transitio){
+                if(!transitioned){
                     AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"); 
                     activity.Call<bool> ("moveTaskToBack", true);
                 }

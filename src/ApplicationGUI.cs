@@ -22,7 +22,7 @@ public class ApplicationGUI : BaseClass
     private void Start()
     {
         // The minimize button starts hidden and is shown only in the main menu or while paused.
-        HideMinimizeButtton();
+        HideMinimizeButton();
     }
 
     public override void OnMainMenu()
@@ -34,7 +34,7 @@ public class ApplicationGUI : BaseClass
 
     public override void OnLevelUnpaused()
     {
-        HideMinimizeButtton();
+        HideMinimizeButton();
 
         // Calls the base level-loaded handler, not the base unpause handler.
         base.OnLevelLoaded();
@@ -76,7 +76,7 @@ public class ApplicationGUI : BaseClass
         buttonMinimize.gameObject.SetActive(true);
     }
 
-    public void HideMinimizeButtton()
+    public void HideMinimizeButton()
     {
         buttonMinimize.gameObject.SetActive(false);
     }

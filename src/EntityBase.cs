@@ -46,12 +46,12 @@ public class EntityBase : MonoBehaviour {
 		
 		// loop trough all reactor beams shape points
 		int i = 0;
-		foreach(Transform shapePoin in hit.rayInfo.shape) {
+		foreach(Transform shapePoint in hit.rayInfo.shape) {
 			i++;
 			// Only the shape point lying on the raycast point belongs to this hit.
-			if(shapePoin.transform.position == pointOfRaycast) {
+			if(shapePoint.transform.position == pointOfRaycast) {
 				// when we get a hit, the object thats hiting the laser can be overlaped by another hit with another reactor. in that case, LaserHit() should only execute once on old colider on hit. 
-				int laserInstanceId = shapePoin.GetInstanceID();
+				int laserInstanceId = shapePoint.GetInstanceID();
 				
 				
 				// build the live registered array list
@@ -77,10 +77,10 @@ public class EntityBase : MonoBehaviour {
 	public virtual void ArcReactorReflection (ArcReactorHitInfo hit) {
 		Vector3 pointOfRaycast = hit.raycastHit.point;
 		
-		foreach(Transform shapePoin in hit.rayInfo.shape) {
-			if(shapePoin.transform.position == pointOfRaycast) {
+		foreach(Transform shapePoint in hit.rayInfo.shape) {
+			if(shapePoint.transform.position == pointOfRaycast) {
 				
-				int laserInstanceId = shapePoin.GetInstanceID();
+				int laserInstanceId = shapePoint.GetInstanceID();
 				
 				if(!collidingLasersInstanceIDLive.Contains(laserInstanceId)) {
 					collidingLasersInstanceIDLive.Add(laserInstanceId);

@@ -129,22 +129,22 @@ public class GameController : MonoBehaviour {
 					saveData.unlockedLevels.Add(saveData.lastPlayedLevelUid);
 					saveDataChanged=true;
 				}
-				int tempStageNumber=0;
-				int tempLevelNumber = 0;
+				int nextStageNumber=0;
+				int nextLevelNumber = 0;
 				LevelInfoXD levelInfoXD = LevelData.LevelInfo(saveData.lastPlayedLevelUid, string.Empty);
 				Debug.Log("this level "+levelInfoXD.levelXD.Name);
-				tempStageNumber=levelInfoXD.stageNumber;
+				nextStageNumber=levelInfoXD.stageNumber;
 				// Works out the next level to unlock. From the last level of a stage that is not
 				// the final stage, it moves to level 0 of the next stage; otherwise it moves to
 				// the next level in the same stage. Example: level 4 of 5 in stage 1 of 3 gives
 				// stage 2, level 0. The last level of the last stage leaves stage and level at 0.
 				if (levelInfoXD.levelNumber+1 == levelInfoXD.totalLevelsInStage && levelInfoXD.stageNumber < levelInfoXD.totalStages-1)
 				{
-					tempStageNumber++;
+					nextStageNumber++;
 				}
 				else if (levelInfoXD.levelNumber < levelInfoXD.totalLevelsInStage-1)
 				{
-					tempLevelNumber = levelInfoXD.levelNumber+1;
+					nextLevelNumber = levelInfoXD.levelNumber+1;
 				}
 				
 				// Scenes with no Scene component, or with levelClearedSound off, play no clear
@@ -186,18 +186,18 @@ public class GameController : MonoBehaviour {
 					}
 
 				}
-				StageXD stageCheck = LevelData.levels.StageXD[tempStageNumber];
+				StageXD stageCheck = LevelData.levels.StageXD[nextStageNumber];
 				
 				// A level in a purchased stage pack is added without a duplicate check, so one uid
 				// can appear twice in unlockedLevels. In a free stage it is added only if it is
 				// missing.
 				if (SaveData.purchasedStagePacks.Contains(stageCheck.Uid)
-				|| (stageCheck.Free=="true" && !SaveData.unlockedLevels.Contains(stageCheck.LevelXD[tempLevelNumber].Uid)) )
+				|| (stageCheck.Free=="true" && !SaveData.unlockedLevels.Contains(stageCheck.LevelXD[nextLevelNumber].Uid)) )
 				{
 					// This unlock does not set saveDataChanged, so it is written to disk only if
 					// another change in this block also triggers Save.
-					saveData.unlockedLevels.Add(stageCheck.LevelXD[tempLevelNumber].Uid);
-					Debug.Log("Unlock uid "+stageCheck.LevelXD[tempLevelNumber].Uid);
+					saveData.unlockedLevels.Add(stageCheck.LevelXD[nextLevelNumber].Uid);
+					Debug.Log("Unlock uid "+stageCheck.LevelXD[nextLevelNumber].Uid);
 
 				}
 				
@@ -441,7 +441,7 @@ public class GameController : MonoBehaviour {
     public void LoadLevel(string Uid)
     {
 
-        ApplicationGUI.Instance.HideMinimizeButtton();
+        ApplicationGUI.Instance.HideMinimizeButton();
 
         LevelManager.instance.ResetAllManagers();
 

@@ -33,8 +33,8 @@ public class LaserCannon : MonoBehaviour {
 
         head.transform.localPosition = new Vector3(0, -2, 0);
 
-        GameObject basePrefab = GameObject.Instantiate(this.basePrefab) as GameObject;
-        basePrefab.transform.position = transform.position;
+        GameObject cannonBase = GameObject.Instantiate(this.basePrefab);
+        cannonBase.transform.position = transform.position;
 
         audio = GetComponent<AudioSource>();
 

@@ -25,10 +25,10 @@ public class Scene : BaseClass {
     {
 		// Opening a level scene directly, before any level was loaded, records its uid and goes to
 		// MainMenu so the level is loaded from there.
-		LevelInfoXD scene = LevelData.LevelInfo (null, Application.loadedLevelName);
-		if(scene != null && GameController.Instance.anyLevelLoaded == false)
+		LevelInfoXD levelInfo = LevelData.LevelInfo (null, Application.loadedLevelName);
+		if(levelInfo != null && GameController.Instance.anyLevelLoaded == false)
 		{
-			GameController.Instance.hotloadLevelUid = scene.levelXD.Uid;
+			GameController.Instance.hotloadLevelUid = levelInfo.levelXD.Uid;
 			GameController.Instance.LoadScene("MainMenu");
 			return;
 		}
@@ -36,14 +36,14 @@ public class Scene : BaseClass {
         GM.GameState = gamestate;
 
 
-		if(scene != null)
+		if(levelInfo != null)
 		{
             Material material = (Material)Resources.Load("Material/Base", typeof(Material));
             // Sets the shared Base material's colour before the stage-specific sound setup.
             material.color =  new Color32(238, 222, 163, 255);
             // Per-stage audio keyed by stage uid: most mute the music mixer and play ambience, and
             // the last two mute ambience and play music instead.
-            if (scene.stageXD.Uid == "VYDJT")
+            if (levelInfo.stageXD.Uid == "VYDJT")
 			{
 				
 				Sounds.Instance.PlayAmbience(Sounds.Instance.AMBWaves);
@@ -51,34 +51,34 @@ public class Scene : BaseClass {
 				Sounds.Instance.FadeMixer(Sounds.Instance.AmbienceAudioMixer, 0.0f, 5.0f, 0);
 				
 			}
-			if(scene.stageXD.Uid == "ZLRQM")
+			if(levelInfo.stageXD.Uid == "ZLRQM")
 			{
 				Sounds.Instance.PlayAmbience(Sounds.Instance.AMBWaves);
 				Sounds.Instance.FadeMixer(Sounds.Instance.BGMAudioMixer, -80.0f, 5.0f, 0);
 				
 			}
-			if(scene.stageXD.Uid == "ARBLP")
+			if(levelInfo.stageXD.Uid == "ARBLP")
 			{
 				
 				Sounds.Instance.PlayAmbience(Sounds.Instance.AMBWaves);
 				Sounds.Instance.FadeMixer(Sounds.Instance.BGMAudioMixer, -80.0f, 5.0f, 0);
 				
 			}
-			if(scene.stageXD.Uid == "CPMUM")
+			if(levelInfo.stageXD.Uid == "CPMUM")
 			{
 				
 				Sounds.Instance.PlayAmbience(Sounds.Instance.AMBOceanNightClear);
 				Sounds.Instance.FadeMixer(Sounds.Instance.BGMAudioMixer, -80.0f, 5.0f, 0);
 				
 			}
-			if(scene.stageXD.Uid == "RIGST")
+			if(levelInfo.stageXD.Uid == "RIGST")
 			{
 				
 				Sounds.Instance.FadeMixer(Sounds.Instance.AmbienceAudioMixer, -80.0f, 5.0f, 0);
 				Sounds.Instance.PlayBGM(Sounds.Instance.BGMCaves);
 				
 			}
-            if (scene.stageXD.Uid == "PPTHW")
+            if (levelInfo.stageXD.Uid == "PPTHW")
             {
 
                 Sounds.Instance.FadeMixer(Sounds.Instance.AmbienceAudioMixer, -80.0f, 5.0f, 0);

@@ -50,7 +50,7 @@ public class Sounds : MonoBehaviour {
 	public string BGMCurrentlyPlayingName;
 
 	public AudioMixerGroup AmbienceAudioMixer;
-	private AudioSource AmbienceAuido;
+	private AudioSource AmbienceAudio;
 
 	public List<Mixer> mixers = new List<Mixer>();
 	[System.Serializable]
@@ -90,10 +90,10 @@ public class Sounds : MonoBehaviour {
 		BGMAudio1.outputAudioMixerGroup = BGMAudioMixerChannel1;
 		BGMAudio2.outputAudioMixerGroup = BGMAudioMixerChannel2;
 
-		AmbienceAuido = gameObject.AddComponent<AudioSource>();
-		AmbienceAuido.loop = true;
-		AmbienceAuido.playOnAwake = false;
-		AmbienceAuido.outputAudioMixerGroup = AmbienceAudioMixer;
+		AmbienceAudio = gameObject.AddComponent<AudioSource>();
+		AmbienceAudio.loop = true;
+		AmbienceAudio.playOnAwake = false;
+		AmbienceAudio.outputAudioMixerGroup = AmbienceAudioMixer;
 	}
 
 	public void Play(AudioClip value, bool pitch=false){
@@ -161,13 +161,13 @@ public class Sounds : MonoBehaviour {
         AmbienceAudioMixer.audioMixer.SetFloat("Volume", 0);
 		// Playback restarts only when the clip name differs. Replaying the same ambience keeps it
 		// running.
-		if(AmbienceAuido.clip == null || value.name != AmbienceAuido.clip.name){
-			AmbienceAuido.clip = value;
-			AmbienceAuido.Play();
+		if(AmbienceAudio.clip == null || value.name != AmbienceAudio.clip.name){
+			AmbienceAudio.clip = value;
+			AmbienceAudio.Play();
 		}
 	}
 	public void StopAmbience(){
-		AmbienceAuido.Stop();
+		AmbienceAudio.Stop();
 	}
 
 

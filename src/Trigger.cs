@@ -33,13 +33,13 @@ public class Trigger : MonoBehaviour {
 	void OnTriggerEnter(Collider collider) {
 		if(triggerCount < TriggerLimit || TriggerLimit == 0){
 			triggerCount++;
-			foreach (var quest in receivers) {
+			foreach (var receiver in receivers) {
 				TriggerInfo info = new TriggerInfo();
 				info.type = TriggerInfo.Type.Enter;
 				info.activator = collider.gameObject;
 				info.triggerCount = triggerCount;
 				info.triggersLeft = TriggerLimit-triggerCount;
-				quest.SendMessage("RecievedTrigger", info);
+				receiver.SendMessage("RecievedTrigger", info);
 			}
 		}
 	}
@@ -51,13 +51,13 @@ public class Trigger : MonoBehaviour {
 	void OnTriggerExit(Collider collider) {
 		if(triggerCount < TriggerLimit || TriggerLimit == 0){
 
-			foreach (var quest in receivers) {
+			foreach (var receiver in receivers) {
 				TriggerInfo info = new TriggerInfo();
 				info.type = TriggerInfo.Type.Exit;
 				info.activator = collider.gameObject;
 				info.triggerCount = triggerCount;
 				info.triggersLeft = TriggerLimit-triggerCount;
-				quest.SendMessage("RecievedTrigger", info);
+				receiver.SendMessage("RecievedTrigger", info);
 			}
 		}
 	}

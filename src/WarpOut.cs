@@ -21,7 +21,7 @@ public class WarpOut : EntityBase {
 		laserdust.enableEmission = false;
 	}
 
-	void UpdateLayerdust(){
+	void UpdateLaserdust(){
 		bool foundActiveLaser = false;
 		foreach (var laser in registeredLasers.ToArray()) {
 			if(laser.LifeTimeLocal > 0){
