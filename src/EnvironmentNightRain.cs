@@ -6,7 +6,7 @@ public class EnvironmentNightRain : MonoBehaviour
     {
        // Delayed 0.1 s so the Foliage objects in the scene have been created before they are
        // searched for.
-       base.Invoke("Begin", 0.1f);
+       Invoke("Begin", 0.1f);
     }
 
     void Start()

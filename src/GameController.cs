@@ -276,7 +276,7 @@ public class GameController : MonoBehaviour {
         this.saveData.firstRun = false;
         // Applied again 0.1 s later, since values restored by Load would otherwise not be applied
         // on later launches.
-        base.Invoke("ApplySettings", 0.1f);
+        Invoke("ApplySettings", 0.1f);
     }
 
 
@@ -528,8 +528,8 @@ public class GameController : MonoBehaviour {
             case GraphicsQuality.HIGH:
                 {
                     QualitySettings.SetQualityLevel(2, false);
-					Screen.SetResolution(Mathf.RoundToInt((float)this.nativeScreenResolution.width),
-					Mathf.RoundToInt((float)this.nativeScreenResolution.height), true);
+					Screen.SetResolution(Mathf.RoundToInt(this.nativeScreenResolution.width),
+					Mathf.RoundToInt(this.nativeScreenResolution.height), true);
                 }
                 break;
         }

@@ -86,24 +86,24 @@ using System;
 
         public int AmountMirrorsA()
         {
-			return Enumerable.Count(registeredMirrorsA); 
+			return registeredMirrorsA.Count(); 
         }
 
         public int AmountMirrorsB()
         {
-			return Enumerable.Count(registeredMirrorsB);
+			return registeredMirrorsB.Count();
         }
         public int AmountWarpInMovable() 
 		{       
-			return Enumerable.Count(registeredWarpInMovable);
+			return registeredWarpInMovable.Count();
         }
         public int AmountWarpOutMovable()
         {
-			return Enumerable.Count(registeredWarpOutMovable);
+			return registeredWarpOutMovable.Count();
         }
         public int AmountTotal()
         {
-            return AmountMirrorsA() + AmountMirrorsB() + AmountWarpInMovable() + AmountWarpOutMovable();; 
+            return AmountMirrorsA() + AmountMirrorsB() + AmountWarpInMovable() + AmountWarpOutMovable(); 
         }
 
 	    public GameObject GetRegisteredMirrorA() 

@@ -22,7 +22,7 @@ public class Mirror : EntityBase
         // replaced by the spawned instance at the mirror's position.
         if (hintIndex >= 0)
         {
-            hintPrefab = (Hint)Instantiate(hintPrefab);
+            hintPrefab = Instantiate(hintPrefab);
             hintPrefab.transform.position = this.transform.position;
         }
     }

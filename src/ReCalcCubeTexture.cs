@@ -18,7 +18,7 @@ public class ReCalcCubeTexture : MonoBehaviour {
 			int rangeA = 1;
 			int rangeB = 5;
 			// Integer Random.Range excludes the upper bound, so each axis gets 1 to 4.
-			Vector3 newScale = new Vector3 ((float)Random.Range(rangeA, rangeB), (float)Random.Range(rangeA, rangeB), (float)Random.Range(rangeA, rangeB));
+			Vector3 newScale = new Vector3 (Random.Range(rangeA, rangeB), Random.Range(rangeA, rangeB), Random.Range(rangeA, rangeB));
 
 			// Set scale
 			transform.localScale = newScale;

@@ -45,7 +45,7 @@ public class StageSelectItem : MonoBehaviour
         this.stageNameTextfield.text = stageName;
 
         // A missing sprite leaves the prefab's thumbnail in place and only logs an error.
-        thumbnailSprite = Resources.Load<Sprite>(thumbnailName) as Sprite;
+        thumbnailSprite = Resources.Load<Sprite>(thumbnailName);
         if (thumbnailSprite != null)
         {
             this.thumbnail.GetComponent<Image>().sprite = thumbnailSprite;

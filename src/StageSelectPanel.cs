@@ -79,7 +79,7 @@ public class StageSelectPanel : MMPanel
 
     private void ScrollToTop(int index)
     {
-        RectTransform content = ((StageSelectItem)this.stageSelectItems[index]).GetComponent<RectTransform>();
+        RectTransform content = this.stageSelectItems[index].GetComponent<RectTransform>();
         float height = content.rect.position.y;
 
         float cellHeight = this.grid.cellSize.y;
@@ -113,7 +113,7 @@ public class StageSelectPanel : MMPanel
         if (this.selectItem != null)
             return;
 
-        this.selectItem = (StageSelectItem)eventData.selectedObject.GetComponent<StageSelectItem>();
+        this.selectItem = eventData.selectedObject.GetComponent<StageSelectItem>();
         if (this.selectItem == null)
             return;
 

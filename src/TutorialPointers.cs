@@ -31,7 +31,7 @@ public class TutorialPointers : BaseClass {
                 //If it is still null, create a new instance
                 if (_instance == null) {
                     // Falls back to the Resources prefab when the scene has none.
-                    _instance = Instantiate (Resources.Load<TutorialPointers> ("Prefabs/GUI/TutorialPointers/TutorialPointers")) as TutorialPointers;
+                    _instance = Instantiate (Resources.Load<TutorialPointers> ("Prefabs/GUI/TutorialPointers/TutorialPointers"));
                 }
             }
             return _instance;

@@ -8,7 +8,7 @@ public class test : MonoBehaviour
     {
 
         // Spawns a pooled copy of the spawner at this object's position on start.
-        ObjectPoolExtensions.Spawn<EntitySpawner>(spawner, transform.position);
+        spawner.Spawn(transform.position);
 
     }
 
