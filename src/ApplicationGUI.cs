@@ -57,7 +57,7 @@ public class ApplicationGUI : BaseClass
                 AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 // Sends the Android activity to the background without closing it; only works on
                 // Android.
-                bool success = currentActivity.Call<bool>("moveTaskToBack", true);
+                currentActivity.Call<bool>("moveTaskToBack", true);
                 break;
         }
     }

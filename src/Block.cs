@@ -8,8 +8,7 @@ public class Block : EntityBase
     public override void LaserHit (ArcReactorHitInfo hit)
     {
         // Only the latest effect is kept, and LaserHitStop stops only that one.
-        Vector3 pos = hit.raycastHit.point;
-        fxLaserHitInstance = fxLaserHitPrefab.Spawn(pos);
+        fxLaserHitInstance = fxLaserHitPrefab.Spawn(hit.raycastHit.point);
         fxLaserHitInstance.transform.localEulerAngles = hit.raycastHit.collider.transform.eulerAngles;
         // The effect's yaw is the hit collider's yaw plus 90 degrees about world up.
         fxLaserHitInstance.transform.rotation = Quaternion.AngleAxis(fxLaserHitInstance.transform.localEulerAngles.y+90f, Vector3.up);

@@ -21,10 +21,9 @@ public class BlockReflective : EntityBase
      */
     override public void LaserHit( ArcReactorHitInfo hit )
     {
-        Vector3 hitPos = hit.raycastHit.point;
         // Spawn is a pool extension; each spark effect is taken from the pool at the hit point
         // rather than instantiated fresh.
-        ParticleSystem _fxClone = FXSparksMirrorHitPrefab.Spawn ( hitPos );
+        ParticleSystem _fxClone = FXSparksMirrorHitPrefab.Spawn ( hit.raycastHit.point );
         _fxClone.transform.localEulerAngles = hit.raycastHit.collider.transform.eulerAngles;
         // The effect is turned to face back along the mirror's yaw plus 180 degrees; only the Y
         // angle survives, so tilt on the mirror is dropped.

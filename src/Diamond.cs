@@ -24,12 +24,11 @@ public class Diamond : EntityBase
 
     public override void LaserHit(ArcReactorHitInfo hit)
     {
-        Vector3 hitPos = hit.raycastHit.point;
         // A launcher whose layers include this gem only shows a hit effect at the point; the gem
         // is not caught.
         if (Utils.IsInLayerMask(gameObject, hit.launcher.layers))
         {
-            fxLaserHitInstance = fxLaserHitPrefab.Spawn(hitPos);
+            fxLaserHitInstance = fxLaserHitPrefab.Spawn(hit.raycastHit.point);
             fxLaserHitInstance.transform.localEulerAngles = hit.raycastHit.collider.transform.eulerAngles;
             // Only the collider's y angle is kept, turned 90 degrees about the up axis.
             fxLaserHitInstance.transform.rotation = Quaternion.AngleAxis(fxLaserHitInstance.transform.localEulerAngles.y + 90, Vector3.up);

@@ -69,8 +69,7 @@ public class EntitySpawner : MonoBehaviour
 
     protected void BeforeSpawn()
     {
-        Vector3 pos = transform.position;
-        spawningEntity.transform.position = pos;
+        spawningEntity.transform.position = transform.position;
 
         // Detached from its parent before the entity appears at its position.
         transform.SetParent(null);

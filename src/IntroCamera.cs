@@ -24,8 +24,7 @@ public class IntroCamera : MonoBehaviour {
     {
         if (GameManager.Instance.GameState == GameState.PAUSED)
         {
-            GlitchEffect glitch = gameObject.GetComponent<GlitchEffect>();
-            glitch.enabled = false;
+            gameObject.GetComponent<GlitchEffect>().enabled = false;
         }
         else
         {

@@ -28,14 +28,12 @@ public class MainCamera : MonoBehaviour {
 
     void GlitchEffectComplete()
     {
-        GlitchEffect glitch = gameObject.GetComponent<GlitchEffect>();
-        glitch.enabled = false;
+        gameObject.GetComponent<GlitchEffect>().enabled = false;
     }
 
     void CRTEffectComplete()
     {
-        CRT effect = gameObject.GetComponent<CRT>();
-        effect.enabled = false;
+        gameObject.GetComponent<CRT>().enabled = false;
     }
 
     /// <summary>
@@ -58,8 +56,7 @@ public class MainCamera : MonoBehaviour {
         if (GameManager.Instance.GameState == GameState.PAUSED)
         {
             blur.enabled = true;
-            GlitchEffect glitch = gameObject.GetComponent<GlitchEffect>();
-            glitch.enabled = false;
+            gameObject.GetComponent<GlitchEffect>().enabled = false;
         }
         else
         {

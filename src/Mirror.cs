@@ -32,8 +32,7 @@ public class Mirror : EntityBase
     public override void LaserHit(ArcReactorHitInfo hit)
     {
 
-        Vector3 pos = hit.raycastHit.point;
-        ParticleSystem inst = FXSparksMirrorHitPrefab.Spawn(pos);
+        ParticleSystem inst = FXSparksMirrorHitPrefab.Spawn(hit.raycastHit.point);
         inst.transform.localEulerAngles = hit.raycastHit.collider.transform.eulerAngles;
         // Turns the sparks 180 degrees around y from the hit collider's facing.
         inst.transform.rotation = Quaternion.AngleAxis(inst.transform.localEulerAngles.y + 180, Vector3.up);

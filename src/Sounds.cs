@@ -99,8 +99,7 @@ public class Sounds : MonoBehaviour {
 	public void Play(AudioClip value, bool pitch=false){
 		if(pitch){
 			// Random pitch within ±5% so repeated effects don't sound identical.
-			float randompitch = Random.Range(0.95f, 1.05f);
-			SFXAudio.pitch = randompitch;
+			SFXAudio.pitch = Random.Range(0.95f, 1.05f);
 		} else {
 			SFXAudio.pitch = 1f;
 		}
@@ -203,7 +202,6 @@ public class Sounds : MonoBehaviour {
 			}
 		}
 
-		Mixer streamInfo = new Mixer();
-        return streamInfo;
+		return new Mixer();
 	}
 }

@@ -79,9 +79,6 @@ public class StageSelectPanel : MMPanel
 
     private void ScrollToTop(int index)
     {
-        RectTransform content = this.stageSelectItems[index].GetComponent<RectTransform>();
-        float height = content.rect.position.y;
-
         float cellHeight = this.grid.cellSize.y;
         float spacing = this.grid.spacing.y;
 

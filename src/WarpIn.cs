@@ -27,9 +27,7 @@ public class WarpIn : EntityBase {
         // least two points.
         Transform pos1 = hit.rayInfo.shape[hit.rayInfo.shape.Length-1];
         Transform pos2 = hit.rayInfo.shape[hit.rayInfo.shape.Length-2];
-        Vector3 vPos1 = pos1.position;
-        Vector3 vPos2 = pos2.position;
-    	Vector3 dir = (vPos1 - vPos2).normalized;
+    	Vector3 dir = (pos1.position - pos2.position).normalized;
         LaserBeamSpawn laserbeam = hit.launcher.gameObject.GetComponentInParent<LaserBeamSpawn>();
 
         float elapsedTime = hit.rayInfo.arc.elapsedTime;

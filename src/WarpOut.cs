@@ -79,9 +79,7 @@ public class WarpOut : EntityBase {
             0,22.5f,45,67.5f,90,112.5f,135,157.5f,180,202.5f,225,247.5f,270,292.5f,315,337.5f,360,
         };
 
-        float result = validAngles.OrderBy(v => Math.Abs(v - input)).First();
-
-        return result;
+        return validAngles.OrderBy(v => Math.Abs(v - input)).First();
     }
 
 
