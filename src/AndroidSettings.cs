@@ -3,8 +3,7 @@ using UnityEngine;
 public class AndroidSettings : MonoBehaviour {
     // Use this for initialization
     void Start () {
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 	
 	// Update is called once per frame

@@ -71,6 +71,11 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class QualitySettings
     {
         static int level;
